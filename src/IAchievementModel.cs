@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Best score per level, keyed by level index.
+/// </summary>
+public interface IAchievementModel : IBaseModel
+{
+    int GetLevelScore(int levelIndex);
+
+    void UpdateScore(int levelIndex, int score);
+}

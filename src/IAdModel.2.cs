@@ -1,0 +1,7 @@
+public interface IAdModel : IBaseModel
+{
+    int GetRewardGoldCount();
+    void SetAdPlayed();
+    void SetRewardFetched();
+    bool HasPendingReward();
+}

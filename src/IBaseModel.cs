@@ -1,0 +1,5 @@
+public interface IBaseModel
+{
+    void LoadSaver (SaveInfo saver);
+    void LoadData ();
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Hero list and unlock state.
+/// </summary>
+public interface IHeroModel : IBaseModel
+{
+    List<HeroInfo> HERO_LIST { get; }
+
+    HeroInfo GetHeroById(string id);
+
+    bool IsHeroUnlocked(string id);
+
+    void UnlockHero(string id);
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using strange.extensions.signal.impl;
+
+public class ReturnSignal : Signal
+{
+	public ReturnSignal()
+	{
+
+	}
+}
