@@ -22,9 +22,9 @@ public class GameCtxModel : IGameCtxModel
         // Which UI screens each scene loads; GetSceneUIs throws for any scene not listed here.
         m_sceneUIs = new Dictionary<eScene, List<eUI>>
         {
-            { eScene.Boot, new List<eUI> { eUI.Title }  },
+            { eScene.Title, new List<eUI> { eUI.Title }  },
             { eScene.Tavern, new List<eUI> { eUI.Tavern, eUI.HeroInfo, eUI.Achievement, eUI.Collect, eUI.MagicBag, eUI.Credits, eUI.Ad, eUI.Hud, eUI.Tutorial, eUI.CloseGame} },
-            { eScene.Level, new List<eUI> { eUI.LevelCtrl, eUI.InGame, eUI.GameStart, eUI.GameOver, eUI.GamePause, eUI.GameExit, eUI.InGameHelp} },
+            { eScene.InGame, new List<eUI> { eUI.LevelCtrl, eUI.InGame, eUI.GameStart, eUI.GameOver, eUI.GamePause, eUI.GameExit, eUI.InGameHelp} },
             { eScene.Iap, new List<eUI> { eUI.IapStore, } },
             { eScene.RoadMap, new List<eUI> { eUI.Map, eUI.Store, eUI.Ad, eUI.Hud, eUI.LevelInfo} }
         };

@@ -10,6 +10,8 @@ public interface IGameCtxModel : IBaseModel
 
     eScene LAST_SCENE { get; set; }
 
+    List<eUI> GetSceneUIs(eScene scene);
+
     bool IN_LOADING { get; set; }
 
     bool REVIVED { get; set; }
@@ -20,6 +22,10 @@ public interface IGameCtxModel : IBaseModel
 
     string CURRENT_SUPPLY { get; set; }
 
+    /// <summary>
+    /// Kept apart from CURRENT_SUPPLY_COUNT so both the starting count and the current count can be
+    /// read.
+    /// </summary>
     int INIT_SUPPLY_COUNT { get; set; }
 
     int CURRENT_SUPPLY_COUNT { get; set; }
@@ -38,6 +44,9 @@ public interface IGameCtxModel : IBaseModel
 
     int LEVEL_DISTANCE { get; set; }
 
+    /// <summary>
+    /// A HashSet, so collecting the same item id twice records it only once.
+    /// </summary>
     HashSet<string> LEVEL_COLLECTED_ITEMS { get; set; }
 
     bool LAST_NEW_RECORD { get; set; }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Hero list and unlock state.
+/// HERO_LIST is get-only; unlock state is read and changed by hero id.
 /// </summary>
 public interface IHeroModel : IBaseModel
 {

@@ -35,7 +35,7 @@ public class InitGameCmd : BaseCommand {
     public SwitchSceneSignal m_signalSwitchScene { get; set; }
 
     public override void Execute() {
-        m_signalShowLoading.Dispatch(true, true);
+        m_signalShowLoading.Dispatch(true, true, null);
         // Retain keeps the command alive until onCallback calls Release after the delayed start.
         Retain();
         m_signalDelayCall.Dispatch(1, null, onCallback);

@@ -425,7 +425,7 @@ public class LevelCtrlMediator:BaseMediator
 
         switch(info.m_type)
         {
-        case eSupplyType.blood:
+        case eSupplyType.hp:
             m_modelGameCtx.HERO.UpdateHP(info.m_param);
             break;
 

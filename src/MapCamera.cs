@@ -139,7 +139,7 @@ public class MapCamera : MonoBehaviour
 
 		yield return new WaitForSeconds(0.5f);
         // Dispatched about 0.8 seconds after start: 0.3 s plus 0.5 s.
-        m_signalCameraStatusChange.Dispatch(eCameraStatus.flashDone);
+        m_signalCameraStatusChange.Dispatch(eCameraStatus.Approching);
     }
 
 	private IEnumerator expandingRange(float keepTime)

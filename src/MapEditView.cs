@@ -114,6 +114,27 @@ public class MapEditView : MonoBehaviour
     // Interface
     public void OpenMap(string mapPath)
     {
+        clear();
+        m_mapPath = mapPath;
+        m_curMap = Resources.Load<MapBlock>(MapBlockEditor.ToResourcesPath(mapPath));
+        if (m_curMap == null)
+        {
+            m_curMap = ScriptableObject.CreateInstance<MapBlock>();
+            createBlankMap();
+        }
+        m_tileGOList = new GameObject[m_mapWidth * m_mapHeight];
+        m_tileDecoGOList = new GameObject[m_mapWidth * m_mapHeight];
+        m_staticObjGOList = new GameObject[m_mapWidth * m_mapHeight];
+        for (int y = 0; y < m_mapHeight; y++)
+        {
+            for (int x = 0; x < m_mapWidth; x++)
+            {
+                int index = y * m_mapWidth + x;
+                setTile(x, y, m_curMap.m_tiles[index], true);
+                setTileDeco(x, y, m_curMap.m_tileDecos[index], true);
+                setStaticObject(x, y, m_curMap.m_staticObjects[index], true);
+            }
+        }
     }
 
     public void SetTileBrush(string brush)
@@ -134,6 +155,9 @@ public class MapEditView : MonoBehaviour
     // Map
     public void SaveCurrentMap()
     {
+        if (m_curMap == null)
+            return;
+        System.IO.File.WriteAllText(m_mapPath, JsonUtility.ToJson(m_curMap, true));
     }
 
     // --------

@@ -20,6 +20,27 @@ public class MapTileList: MonoBehaviour
 
     internal void LoadList(List<string> mapTilePathList, System.Action<string> callback)
     {
+        m_callback = callback;
+        clear();
+        m_mapTilePathList = mapTilePathList;
+        // The first entry is the delete brush: it passes "" and clears the cell it paints.
+        addItem().SetDelete(new System.Action<string>(onMapTileSelected));
+        foreach (string path in m_mapTilePathList)
+        {
+            GameObject prefab = Resources.Load<GameObject>(MapBlockEditor.ToResourcesPath(path));
+            addItem().SetTile(System.IO.Path.GetFileNameWithoutExtension(path), new System.Action<string>(onMapTileSelected), prefab);
+        }
+    }
+
+    private ItemMapTile addItem()
+    {
+        GameObject go = Instantiate(m_itemPrefab, m_container);
+        m_itemList.Add(go);
+        ItemMapTile itemMapTile = go.GetComponent<ItemMapTile>();
+        itemMapTile.SetColor(m_normalColor, m_selectedColor);
+        itemMapTile.SetSelected(false);
+        m_itemMapTileList.Add(itemMapTile);
+        return itemMapTile;
     }
 
     public void UnSelectedAll()

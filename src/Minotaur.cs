@@ -5,7 +5,7 @@ public class Minotaur : BaseBoss
 {
 	static private int[] xOffset = new int[] { 1, -1, 0, 0, 1, 1, -1, -1 };
 	static private int[] yOffset = new int[] { 0, 0, 1, -1, 1, -1, 1, -1 };
-	static private float[] prob = new float[] { 0.5f, 0, 5, 0, 5, 0.5f, 0, 3, 0.3f, 0.3f, 0.3f }; 
+	static private float[] prob = new float[] { 0.5f, 0.5f, 0.5f, 0.5f, 0.3f, 0.3f, 0.3f, 0.3f }; 
 
 	override protected void onBoost()
 	{

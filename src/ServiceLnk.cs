@@ -1,4 +1,5 @@
 using UnityEngine;
+using strange.examples.stranger266.game;
 
 public class ServiceLnk
 {

@@ -51,6 +51,6 @@ public class UIGameExitMediator : BaseMediator
     {
 		gameObject.SetActive(false);
 		// Going back reopens the pause panel, which pauses the game again.
-		m_signalPopupUI.Dispatch(eUI.GamePause);
+		m_signalPopupUI.Dispatch(eUI.GamePause, null);
     }
 }

@@ -37,6 +37,6 @@ public class UIGamePauseMediator : BaseMediator
     {
         // Leaving for the exit panel does not resume, so the game stays paused behind it.
         gameObject.SetActive(false);
-        m_signalPopupUI.Dispatch(eUI.GameExit);
+        m_signalPopupUI.Dispatch(eUI.GameExit, null);
     }
 }

@@ -70,7 +70,7 @@ public class UIGameStartMediator : BaseMediator
 		yield return new WaitForSeconds(0.2f);
 
 		// The in-game UI is raised before this panel hides and the level starts.
-		m_signalPopupUI.Dispatch(eUI.InGame);
+		m_signalPopupUI.Dispatch(eUI.InGame, null);
 		gameObject.SetActive(false);
 		m_signalStartLevel.Dispatch();
 	}

@@ -28,7 +28,7 @@ public class UIHudMediator : BaseMediator
 		});
 		m_ui.SetButtonEvent("btnAd", () =>
 		{
-			m_signalPopupUI.Dispatch(eUI.Ad);
+			m_signalPopupUI.Dispatch(eUI.Ad, null);
 		});
 		m_ui.GetWidget("btnMuteSound").SetToggleChangeEvent(value =>
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -461,17 +462,41 @@ public class MapBlockEditor : MonoBehaviour
 
 	private void loadMapBlocks()
     {
+		m_mapBlockPathList = listFiles(MAP_BLOCK_PATH);
 	}
 	private void loadTiles()
     {
+		m_mapTilePathList = listFiles(MAP_TILE_PATH);
 	}
 
 	private void loadTileDecos()
     {
+		m_mapTileDecoPathList = listFiles(MAP_TILE_DECO_PATH);
 	}
 
 	private void loadStaticObjects()
     {
+		m_mapStaticObjPathList = listFiles(MAP_STATIC_OBJ_PATH);
+	}
+
+	/// <summary>
+	/// The data files under a folder of the project, sorted by name.
+	/// </summary>
+	private List<string> listFiles(string folder)
+	{
+		List<string> paths = new List<string>(Directory.GetFiles(folder.Replace('\\', Path.DirectorySeparatorChar), "*.json"));
+		paths.Sort(StringComparer.Ordinal);
+		return paths;
+	}
+
+	/// <summary>
+	/// The Resources path of a data file: "Assets/Game/Resources/Map/Tile/Floor.json" gives "Map/Tile/Floor".
+	/// </summary>
+	public static string ToResourcesPath(string filePath)
+	{
+		string path = filePath.Replace('\\', '/');
+		path = path.Substring(path.IndexOf("Resources/") + "Resources/".Length);
+		return path.Substring(0, path.Length - Path.GetExtension(path).Length);
 	}
 }
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AdSettings : ScriptableObject
+{
+    public int m_coinPerWatch;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class BossInfo
+{
+    public Sprite m_hintImg;
+    public Sprite m_iconInGame;
+}

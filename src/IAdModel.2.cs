@@ -1,7 +1,0 @@
-public interface IAdModel : IBaseModel
-{
-    int GetRewardGoldCount();
-    void SetAdPlayed();
-    void SetRewardFetched();
-    bool HasPendingReward();
-}

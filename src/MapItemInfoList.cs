@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class MapItemInfoList : ScriptableObject
+{
+    public List<MapItemInfo> m_itemList;
+}

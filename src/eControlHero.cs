@@ -1,0 +1,6 @@
+public enum eControlHero
+{
+    move,
+    useSkill,
+    useSupply,
+}

@@ -1,0 +1,6 @@
+public enum eHeroSkill
+{
+    expandLight,
+    speedupMove,
+    invincible,
+}

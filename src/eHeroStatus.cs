@@ -1,0 +1,10 @@
+public enum eHeroStatus
+{
+    free,
+    semiFree,
+    hurting,
+    droping,
+    dying,
+    death,
+    frozen,
+}

@@ -1,0 +1,5 @@
+public enum eLootType
+{
+    common,
+    rare,
+}

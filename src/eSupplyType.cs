@@ -1,0 +1,7 @@
+public enum eSupplyType
+{
+    hp,
+    expandLight,
+    speedupMove,
+    invincible,
+}

@@ -1,0 +1,5 @@
+public enum eSysStatus
+{
+    pause,
+    resume,
+}

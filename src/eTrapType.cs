@@ -1,0 +1,6 @@
+public enum eTrapType
+{
+    Arrow,
+    OctWaterBullet,
+    Bat,
+}

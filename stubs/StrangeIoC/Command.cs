@@ -1,0 +1,158 @@
+// Stand-in for StrangeIoC (commands): signal-to-command bindings, Command with Retain/Release. Not the library.
+using System;
+using System.Collections.Generic;
+using strange.extensions.command.api;
+using strange.extensions.injector.api;
+using strange.extensions.signal.api;
+
+namespace strange.extensions.command.api
+{
+    public enum CommandExceptionType { EXECUTE_OVERRIDE, BAD_CONSTRUCTOR, NOT_A_SIGNAL, NOT_A_COMMAND }
+
+    public interface ICommand
+    {
+        void Execute();
+        void Retain();
+        void Release();
+        bool retain { get; }
+        object data { get; set; }
+        ICommandBinder commandBinder { get; set; }
+    }
+
+    public interface ICommandBinding
+    {
+        /// <summary>Adds a command run on each dispatch (in the order added).</summary>
+        ICommandBinding To<T>() where T : ICommand;
+        ICommandBinding To(Type commandType);
+        /// <summary>The binding is dropped after its first dispatch.</summary>
+        ICommandBinding Once();
+    }
+
+    public interface ICommandBinder
+    {
+        /// <summary>Binds a signal type; the signal becomes an injectable singleton if it is not bound yet.</summary>
+        ICommandBinding Bind<TSignal>();
+        ICommandBinding Bind(Type signalType);
+        void Unbind(Type signalType);
+        /// <summary>Drops a retained command (Command.Release calls it).</summary>
+        void ReleaseCommand(ICommand command);
+    }
+}
+
+namespace strange.extensions.command.impl
+{
+    public class Command : ICommand
+    {
+        [Inject]
+        public IInjectionBinder injectionBinder { get; set; }
+
+        public ICommandBinder commandBinder { get; set; }
+
+        /// <summary>The dispatch arguments as object[] (empty for a signal without arguments).</summary>
+        public object data { get; set; }
+
+        public bool retain { get; set; }
+
+        public virtual void Execute()
+        {
+            throw new InvalidOperationException(CommandExceptionType.EXECUTE_OVERRIDE + ": " + GetType().FullName + " must override Execute().");
+        }
+
+        /// <summary>Keeps the command alive after Execute returns, until Release.</summary>
+        public void Retain() { retain = true; }
+
+        public void Release()
+        {
+            retain = false;
+            if (commandBinder != null) commandBinder.ReleaseCommand(this);
+        }
+    }
+
+    /// <summary>
+    /// Each dispatch of a bound signal builds new commands, injects them, sets data to the arguments
+    /// and runs Execute. A command still retained when Execute returns is held until it releases.
+    /// </summary>
+    public class CommandBinder : ICommandBinder
+    {
+        readonly IInjectionBinder m_injectionBinder;
+        readonly Dictionary<Type, Binding> m_bindings = new Dictionary<Type, Binding>();
+        readonly HashSet<ICommand> m_retained = new HashSet<ICommand>();
+
+        public CommandBinder(IInjectionBinder injectionBinder) { m_injectionBinder = injectionBinder; }
+
+        public ICommandBinding Bind<TSignal>() { return Bind(typeof(TSignal)); }
+
+        public ICommandBinding Bind(Type signalType)
+        {
+            if (!typeof(IBaseSignal).IsAssignableFrom(signalType))
+                throw new ArgumentException(CommandExceptionType.NOT_A_SIGNAL + ": " + signalType.FullName + " is not a signal.");
+            Binding b;
+            if (m_bindings.TryGetValue(signalType, out b)) return b;
+            m_injectionBinder.Bind(signalType).ToSingleton();
+            var signal = (IBaseSignal)m_injectionBinder.GetInstance(signalType);
+            b = new Binding(this, signalType, signal);
+            signal.AddBaseListener(b.OnDispatch);
+            m_bindings[signalType] = b;
+            return b;
+        }
+
+        public void Unbind(Type signalType)
+        {
+            Binding b;
+            if (!m_bindings.TryGetValue(signalType, out b)) return;
+            b.signal.RemoveBaseListener(b.OnDispatch);
+            m_bindings.Remove(signalType);
+        }
+
+        public void ReleaseCommand(ICommand command) { m_retained.Remove(command); }
+
+        void run(Type commandType, object[] args)
+        {
+            ICommand cmd;
+            try { cmd = (ICommand)Activator.CreateInstance(commandType); }
+            catch (MissingMethodException e)
+            {
+                throw new InvalidOperationException(CommandExceptionType.BAD_CONSTRUCTOR + ": " + commandType.FullName + " needs a public parameterless constructor.", e);
+            }
+            cmd.commandBinder = this;
+            cmd.data = args;
+            m_injectionBinder.injectInto(cmd);
+            cmd.Execute();
+            if (cmd.retain) m_retained.Add(cmd);
+        }
+
+        class Binding : ICommandBinding
+        {
+            readonly CommandBinder m_binder;
+            readonly Type m_signalType;
+            readonly List<Type> m_commands = new List<Type>();
+            bool m_once;
+            public readonly IBaseSignal signal;
+
+            public Binding(CommandBinder binder, Type signalType, IBaseSignal signal)
+            {
+                m_binder = binder;
+                m_signalType = signalType;
+                this.signal = signal;
+            }
+
+            public ICommandBinding To<T>() where T : ICommand { return To(typeof(T)); }
+
+            public ICommandBinding To(Type commandType)
+            {
+                if (!typeof(ICommand).IsAssignableFrom(commandType) || commandType.IsAbstract)
+                    throw new ArgumentException(CommandExceptionType.NOT_A_COMMAND + ": " + commandType.FullName + " is not a concrete command.");
+                m_commands.Add(commandType);
+                return this;
+            }
+
+            public ICommandBinding Once() { m_once = true; return this; }
+
+            public void OnDispatch(IBaseSignal s, object[] args)
+            {
+                if (m_once) m_binder.Unbind(m_signalType);
+                foreach (var t in m_commands.ToArray()) m_binder.run(t, args);
+            }
+        }
+    }
+}

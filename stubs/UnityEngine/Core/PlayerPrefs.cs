@@ -1,0 +1,78 @@
+// Stand-in for the Unity engine (UnityEngine): PlayerPrefs, kept in a JSON file so values survive a restart. Not the engine; just enough for the scripts.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        sealed class Store
+        {
+            public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
+            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
+            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
+        }
+
+        static string s_filePath;
+        static Store s_store;
+
+        /// <summary>Host-settable. Default: env PLAYERPREFS_FILE, else &lt;LocalApplicationData or temp&gt;/GameStandIn/playerprefs.json.
+        /// Setting it reloads from the new file.</summary>
+        public static string FilePath
+        {
+            get => s_filePath ??= DefaultPath();
+            set { s_filePath = value; s_store = null; }
+        }
+
+        static string DefaultPath()
+        {
+            string env = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            if (!string.IsNullOrEmpty(env)) return env;
+            string dir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            if (string.IsNullOrEmpty(dir)) dir = Path.GetTempPath();
+            return Path.Combine(dir, "GameStandIn", "playerprefs.json");
+        }
+
+        static Store Data
+        {
+            get
+            {
+                if (s_store != null) return s_store;
+                s_store = new Store();
+                try
+                {
+                    if (File.Exists(FilePath)) s_store = JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)) ?? new Store();
+                }
+                catch (Exception e) { Debug.LogWarning("PlayerPrefs: could not read " + FilePath + ": " + e.Message); }
+                return s_store;
+            }
+        }
+
+        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
+        public static int GetInt(string key, int defaultValue = 0) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
+
+        public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Save(); }
+        public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; Save(); }
+        public static void DeleteKey(string key) { Remove(key); Save(); }
+        public static void DeleteAll() { s_store = new Store(); Save(); }
+
+        public static void Save()
+        {
+            string dir = Path.GetDirectoryName(Path.GetFullPath(FilePath));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
+        }
+
+        static void Remove(string key)
+        {
+            Data.ints.Remove(key);
+            Data.floats.Remove(key);
+            Data.strings.Remove(key);
+        }
+    }
+}
