@@ -183,8 +183,17 @@ namespace UnityEngine.Purchasing
 
         public ProductCollection products { get; }
 
+        /// <summary>The store answers on the next frame, as a real store answers later.</summary>
         public void InitiatePurchase(string productId)
         {
+            var go = new GameObject("StandInStoreAnswer");
+            go.AddComponent<StoreAnswer>().StartCoroutine(answer(productId, go));
+        }
+
+        System.Collections.IEnumerator answer(string productId, GameObject go)
+        {
+            yield return null;
+            Object.Destroy(go);
             var product = products.WithID(productId);
             if (product == null)
             {
@@ -208,4 +217,7 @@ namespace UnityEngine.Purchasing
             return this is T ext ? ext : default(T);
         }
     }
+
+    /// <summary>Runs the store's answer on the engine's frames.</summary>
+    class StoreAnswer : MonoBehaviour { }
 }
