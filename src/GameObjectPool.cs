@@ -47,6 +47,8 @@ public class GameObjectPool
                 go.transform.localScale = prefab.transform.localScale;
                 go.SetActive(true);
                 foreach (var mapObject in go.GetComponentsInChildren<BaseMapObject>(true)) {
+                    // The subclasses' reset leaves out the base one, so a copy that died comes back alive here.
+                    mapObject.ALIVE = true;
                     mapObject.reset();
                 }
                 return go;

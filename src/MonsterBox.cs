@@ -36,6 +36,18 @@ public class BaseMonsterBox : StaticObject
     #endregion
 
     /// <summary>
+    /// A pooled box comes back closed and idle, as Awake first left it.
+    /// </summary>
+    public override void reset()
+    {
+        base.reset();
+        m_inShake = false;
+        m_boxSprite.enabled = true;
+        m_boxSprite.sprite = idleSprite;
+        Awake();
+    }
+
+    /// <summary>
     /// Wake-up uses Manhattan distance to the hero: above 3 is idle, exactly 3 is alert, under 3 is
     /// boost. Once boosted, the state never changes again.
     /// </summary>
