@@ -75,15 +75,6 @@ public class AutoWidget : MonoBehaviour, IAutoWidget, IPointerDownHandler, IPoin
             }
             return;
         }
-        if (value is bool) {
-            SetToggleValue((bool)value);
-            return;
-        }
-        Slider slider = GetComponent<Slider>();
-        if (slider != null && (value is float || value is int || value is double)) {
-            slider.value = Convert.ToSingle(value);
-            return;
-        }
         setText(value == null ? "" : value.ToString());
     }
 

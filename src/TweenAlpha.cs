@@ -63,7 +63,4 @@ public class TweenAlpha : UITweener
 		comp.to = alpha;
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }

@@ -40,7 +40,4 @@ public class TweenMaterial : UITweener
 		comp.to = value;
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }

@@ -47,7 +47,4 @@ public class TweenNumberLabel : UITweener
 		comp.to = number;
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }

@@ -27,7 +27,4 @@ public class TweenPosition : UITweener
 		comp.to = pos;
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }

@@ -24,7 +24,4 @@ public class TweenScale : UITweener
 		comp.to = scale;
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-	public override void SetEndToCurrentValue() { to = value; }
 }

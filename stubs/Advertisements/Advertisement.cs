@@ -25,7 +25,6 @@ namespace UnityEngine.Advertisements
         }
 
         public static bool isSupported { get { return true; } }
-        public static bool isInitialized { get { return s_initialized; } }
 
         public static void Initialize(string gameId, bool testMode)
         {

@@ -15,13 +15,6 @@ public enum LanguageCode { EN, DE, FR, ES, IT, PT, RU, ZH, JA, KO }
 public static class Language
 {
     static Dictionary<string, string> s_strings;
-    static string s_code;
-
-    /// <summary>The code of the loaded language (loads it first).</summary>
-    public static string CurrentCode
-    {
-        get { ensureLoaded(); return s_code; }
-    }
 
     public static string Get(string key)
     {
@@ -36,7 +29,6 @@ public static class Language
     {
         var table = load(code);
         if (table == null) return false;
-        s_code = code.ToUpperInvariant();
         s_strings = table;
         return true;
     }
@@ -60,7 +52,6 @@ public static class Language
         }
         if (SwitchLanguage(code)) return;
         Debug.LogWarning("Language: no strings at Resources/Languages/" + code + "; keys are shown as they are.");
-        s_code = code.ToUpperInvariant();
         s_strings = new Dictionary<string, string>();
     }
 

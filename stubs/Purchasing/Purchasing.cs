@@ -12,14 +12,10 @@ namespace UnityEngine.Purchasing.Extension
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason
-    {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
-        UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
-    }
+    public enum ProductType { Consumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum InitializationFailureReason { }
+    public enum PurchaseFailureReason { ProductUnavailable = 2, PaymentDeclined = 5 }
 
     /// <summary>
     /// The host's controls over the stand-in store (no script calls these). By default a purchase is
@@ -85,7 +81,7 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
             products.RemoveAll(p => p.id == id);
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
 
@@ -97,10 +93,8 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        public ProductDefinition(string id) { this.id = id; }
         public string id { get; }
-        public string storeSpecificId { get { return id; } }
-        public ProductType type { get; }
     }
 
     public class ProductMetadata
@@ -109,7 +103,6 @@ namespace UnityEngine.Purchasing
         internal ProductMetadata(string id) { m_id = id; }
         /// <summary>"N/A" unless the host set a price with StandInStore.SetPrice.</summary>
         public string localizedPriceString { get { return StandInStore.PriceOf(m_id); } }
-        public string localizedTitle { get { return m_id; } }
     }
 
     public class Product
@@ -148,8 +141,7 @@ namespace UnityEngine.Purchasing
 
     public class PurchaseEventArgs
     {
-        internal PurchaseEventArgs(Product product) { purchasedProduct = product; }
-        public Product purchasedProduct { get; }
+        internal PurchaseEventArgs() { }
     }
 
     public interface IStoreListener
@@ -203,7 +195,7 @@ namespace UnityEngine.Purchasing
             else if (StandInStore.Paying)
             {
                 Debug.Log("[StandInStore] purchase paid: " + productId);
-                m_listener.ProcessPurchase(new PurchaseEventArgs(product));
+                m_listener.ProcessPurchase(new PurchaseEventArgs());
             }
             else
             {

@@ -12,8 +12,6 @@ namespace strange.extensions.command.api
     public interface ICommand
     {
         void Execute();
-        void Retain();
-        void Release();
         bool retain { get; }
         object data { get; set; }
         ICommandBinder commandBinder { get; set; }
@@ -23,17 +21,12 @@ namespace strange.extensions.command.api
     {
         /// <summary>Adds a command run on each dispatch (in the order added).</summary>
         ICommandBinding To<T>() where T : ICommand;
-        ICommandBinding To(Type commandType);
-        /// <summary>The binding is dropped after its first dispatch.</summary>
-        ICommandBinding Once();
     }
 
     public interface ICommandBinder
     {
         /// <summary>Binds a signal type; the signal becomes an injectable singleton if it is not bound yet.</summary>
         ICommandBinding Bind<TSignal>();
-        ICommandBinding Bind(Type signalType);
-        void Unbind(Type signalType);
         /// <summary>Drops a retained command (Command.Release calls it).</summary>
         void ReleaseCommand(ICommand command);
     }
@@ -90,18 +83,10 @@ namespace strange.extensions.command.impl
             if (m_bindings.TryGetValue(signalType, out b)) return b;
             m_injectionBinder.Bind(signalType).ToSingleton();
             var signal = (IBaseSignal)m_injectionBinder.GetInstance(signalType);
-            b = new Binding(this, signalType, signal);
+            b = new Binding(this);
             signal.AddBaseListener(b.OnDispatch);
             m_bindings[signalType] = b;
             return b;
-        }
-
-        public void Unbind(Type signalType)
-        {
-            Binding b;
-            if (!m_bindings.TryGetValue(signalType, out b)) return;
-            b.signal.RemoveBaseListener(b.OnDispatch);
-            m_bindings.Remove(signalType);
         }
 
         public void ReleaseCommand(ICommand command) { m_retained.Remove(command); }
@@ -124,16 +109,11 @@ namespace strange.extensions.command.impl
         class Binding : ICommandBinding
         {
             readonly CommandBinder m_binder;
-            readonly Type m_signalType;
             readonly List<Type> m_commands = new List<Type>();
-            bool m_once;
-            public readonly IBaseSignal signal;
 
-            public Binding(CommandBinder binder, Type signalType, IBaseSignal signal)
+            public Binding(CommandBinder binder)
             {
                 m_binder = binder;
-                m_signalType = signalType;
-                this.signal = signal;
             }
 
             public ICommandBinding To<T>() where T : ICommand { return To(typeof(T)); }
@@ -146,11 +126,8 @@ namespace strange.extensions.command.impl
                 return this;
             }
 
-            public ICommandBinding Once() { m_once = true; return this; }
-
             public void OnDispatch(IBaseSignal s, object[] args)
             {
-                if (m_once) m_binder.Unbind(m_signalType);
                 foreach (var t in m_commands.ToArray()) m_binder.run(t, args);
             }
         }

@@ -80,8 +80,8 @@ namespace strange.extensions.context.impl
     }
 
     /// <summary>
-    /// The constructor runs addCoreComponents, mapBindings and postBindings, then registers the
-    /// views that woke earlier (and any that woke meanwhile), then Launch.
+    /// The constructor runs addCoreComponents and mapBindings, then registers the
+    /// views that woke earlier (and any that woke meanwhile).
     /// </summary>
     public class MVCSContext : Context
     {
@@ -96,7 +96,6 @@ namespace strange.extensions.context.impl
         {
             addCoreComponents();
             mapBindings();
-            postBindings();
             m_started = true;
             var early = m_early.ToArray();
             m_early.Clear();
@@ -106,7 +105,6 @@ namespace strange.extensions.context.impl
                 AddView(v);
             }
             takePendingViews();
-            Launch();
         }
 
         /// <summary>Creates the binders and binds IInjectionBinder, ICommandBinder, IMediationBinder and IContext as values.</summary>
@@ -122,8 +120,6 @@ namespace strange.extensions.context.impl
         }
 
         protected virtual void mapBindings() { }
-        protected virtual void postBindings() { }
-        public virtual void Launch() { }
 
         public override void AddView(object view)
         {
@@ -135,8 +131,6 @@ namespace strange.extensions.context.impl
         public override void RemoveView(object view)
         {
             m_early.Remove(view);
-            var mb = view as MonoBehaviour;
-            if (mb != null && mediationBinder != null) mediationBinder.RemoveView(mb);
         }
     }
 }

@@ -6,7 +6,7 @@ using strange.extensions.injector.api;
 
 namespace strange.extensions.injector.api
 {
-    public enum InjectionBindingScope { SINGLE_CONTEXT, CROSS_CONTEXT }
+    public enum InjectionBindingScope { SINGLE_CONTEXT }
 
     public class InjectionException : Exception
     {
@@ -16,12 +16,7 @@ namespace strange.extensions.injector.api
 
     public interface IInjectionBinding
     {
-        Type key { get; }
-        Type concrete { get; }
-        object value { get; }
-        bool isSingleton { get; }
         IInjectionBinding To<T>();
-        IInjectionBinding To(Type type);
         IInjectionBinding ToSingleton();
         IInjectionBinding ToValue(object value);
     }
@@ -31,10 +26,6 @@ namespace strange.extensions.injector.api
         /// <summary>Returns the key's binding, creating it when the key is not bound yet.</summary>
         IInjectionBinding Bind<T>();
         IInjectionBinding Bind(Type key);
-        void Unbind<T>();
-        void Unbind(Type key);
-        /// <summary>The key's binding, or null.</summary>
-        IInjectionBinding GetBinding(Type key);
         T GetInstance<T>();
         object GetInstance(Type key);
         /// <summary>Fills the [Inject] properties of an object built elsewhere; returns it.</summary>
@@ -95,15 +86,6 @@ namespace strange.extensions.injector.impl
             InjectionBinding b;
             if (!m_bindings.TryGetValue(key, out b)) m_bindings[key] = b = new InjectionBinding(key);
             return b;
-        }
-
-        public void Unbind<T>() { Unbind(typeof(T)); }
-        public void Unbind(Type key) { m_bindings.Remove(key); }
-
-        public IInjectionBinding GetBinding(Type key)
-        {
-            InjectionBinding b;
-            return m_bindings.TryGetValue(key, out b) ? b : null;
         }
 
         // Keep this the only public parameterless GetInstance: InitGameCmd finds it by reflection.

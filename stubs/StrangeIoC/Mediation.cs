@@ -14,18 +14,14 @@ namespace strange.extensions.mediation.api
     {
         /// <summary>Adds a mediator type for the view type (several are added in order).</summary>
         IMediationBinding To<T>() where T : Mediator;
-        IMediationBinding To(Type mediatorType);
     }
 
     public interface IMediationBinder
     {
         /// <summary>Binds an exact view type (a subclass needs its own binding).</summary>
         IMediationBinding Bind<TView>();
-        IMediationBinding Bind(Type viewType);
         /// <summary>Injects the view, then adds, injects, PreRegisters and OnRegisters its mediators.</summary>
         void RegisterView(MonoBehaviour view);
-        /// <summary>Calls OnRemove on the view's mediators.</summary>
-        void RemoveView(MonoBehaviour view);
     }
 }
 
@@ -81,15 +77,12 @@ namespace strange.extensions.mediation.impl
         /// <summary>Called after injection, before OnRegister.</summary>
         public virtual void PreRegister() { }
         public virtual void OnRegister() { }
-        /// <summary>Called when the view is destroyed.</summary>
-        public virtual void OnRemove() { }
     }
 
     public class MediationBinder : IMediationBinder
     {
         readonly IInjectionBinder m_injectionBinder;
         readonly Dictionary<Type, Binding> m_bindings = new Dictionary<Type, Binding>();
-        readonly Dictionary<MonoBehaviour, List<Mediator>> m_live = new Dictionary<MonoBehaviour, List<Mediator>>(ReferenceEqualityComparer.Instance);
 
         public MediationBinder(IInjectionBinder injectionBinder) { m_injectionBinder = injectionBinder; }
 
@@ -107,24 +100,13 @@ namespace strange.extensions.mediation.impl
             m_injectionBinder.injectInto(view);
             Binding b;
             if (!m_bindings.TryGetValue(view.GetType(), out b)) return;
-            var mediators = new List<Mediator>();
-            m_live[view] = mediators;
             foreach (var t in b.mediators)
             {
                 var m = (Mediator)view.gameObject.AddComponent(t);
-                mediators.Add(m);
                 m_injectionBinder.injectInto(m);
                 m.PreRegister();
                 m.OnRegister();
             }
-        }
-
-        public void RemoveView(MonoBehaviour view)
-        {
-            List<Mediator> mediators;
-            if (!m_live.TryGetValue(view, out mediators)) return;
-            m_live.Remove(view);
-            foreach (var m in mediators) m.OnRemove();
         }
 
         class Binding : IMediationBinding

@@ -9,7 +9,6 @@ namespace strange.extensions.signal.api
     {
         /// <summary>Called after the typed listeners on every dispatch, with the arguments as object[].</summary>
         void AddBaseListener(Action<IBaseSignal, object[]> listener);
-        void RemoveBaseListener(Action<IBaseSignal, object[]> listener);
     }
 }
 
@@ -24,8 +23,6 @@ namespace strange.extensions.signal.impl
             if (listener != null && !m_baseListeners.Contains(listener)) m_baseListeners.Add(listener);
         }
 
-        public void RemoveBaseListener(Action<IBaseSignal, object[]> listener) { m_baseListeners.Remove(listener); }
-
         protected void DispatchBase(object[] args)
         {
             foreach (var l in m_baseListeners.ToArray()) l(this, args);
@@ -36,37 +33,16 @@ namespace strange.extensions.signal.impl
     public abstract class ListenerSignal<TDelegate> : BaseSignal where TDelegate : Delegate
     {
         readonly List<TDelegate> m_listeners = new List<TDelegate>();
-        readonly List<TDelegate> m_once = new List<TDelegate>();
 
         public void AddListener(TDelegate listener)
         {
             if (listener != null && !m_listeners.Contains(listener)) m_listeners.Add(listener);
         }
 
-        public void AddOnce(TDelegate listener)
-        {
-            if (listener != null && !m_once.Contains(listener)) m_once.Add(listener);
-        }
-
-        public void RemoveListener(TDelegate listener)
-        {
-            m_listeners.Remove(listener);
-            m_once.Remove(listener);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_listeners.Clear();
-            m_once.Clear();
-        }
-
         protected void Fire(Action<TDelegate> call, object[] args)
         {
             var listeners = m_listeners.ToArray();
-            var once = m_once.ToArray();
-            m_once.Clear();
             foreach (var l in listeners) call(l);
-            foreach (var l in once) call(l);
             DispatchBase(args);
         }
     }

@@ -5,19 +5,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
     /// <summary>Waits the given seconds of scaled time (Time.timeScale 0 holds it).</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_seconds;
         public WaitForSeconds(float seconds) { m_seconds = seconds; }
     }
 
     /// <summary>Resumes on the next frame.</summary>
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public sealed class WaitForFixedUpdate { }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour m_owner;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
@@ -91,11 +89,6 @@ namespace UnityEngine
                 if (Ready(co)) Advance(co);
             }
             s_running.RemoveAll(c => c.m_done);
-        }
-
-        internal static void Stop(Coroutine co)
-        {
-            if (co != null) co.m_done = true;
         }
 
         internal static void StopAll(MonoBehaviour owner)

@@ -279,7 +279,5 @@ namespace UnityEngine
             Exceptions.Add(e);
             Console.Error.WriteLine("[Exception] " + e);
         }
-
-        internal static void MarkDirty() { s_dirty = true; }
     }
 }

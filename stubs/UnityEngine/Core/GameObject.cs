@@ -12,7 +12,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_live;      // Awake/OnEnable have been delivered for the current activation
         [NonSerialized] internal bool m_template;  // a loaded prefab or a copy being built: outside the scene, never wakes
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, false) { EngineHost.RegisterObject(this); }
         public GameObject(string name, params Type[] components)
             : this(name, false, Array.IndexOf(components ?? Type.EmptyTypes, typeof(RectTransform)) >= 0)
@@ -30,7 +29,6 @@ namespace UnityEngine
         }
 
         public Transform transform => m_transform;
-        public GameObject gameObject => this;
         public bool activeSelf => m_activeSelf;
         public bool activeInHierarchy => !m_template && !m_destroyed && ActiveInTree;
 
@@ -58,8 +56,7 @@ namespace UnityEngine
             if (type == typeof(Transform)) return m_transform;
             if (type == typeof(RectTransform)) return MakeRect();
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
+                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
             m_components.Add(c);
@@ -72,7 +69,7 @@ namespace UnityEngine
         {
             if (m_transform is RectTransform r) return r;
             Transform old = m_transform;
-            var rt = new RectTransform { m_gameObject = this, m_localPosition = old.m_localPosition, m_localScale = old.m_localScale, m_localRotation = old.m_localRotation };
+            var rt = new RectTransform { m_gameObject = this, m_localPosition = old.m_localPosition, m_localScale = old.m_localScale };
             rt.m_parent = old.m_parent;
             if (old.m_parent != null) old.m_parent.m_children[old.m_parent.m_children.IndexOf(old)] = rt;
             foreach (Transform ch in old.m_children) { ch.m_parent = rt; rt.m_children.Add(ch); }
@@ -97,11 +94,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default;
-        }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();

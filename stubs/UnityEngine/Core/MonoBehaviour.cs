@@ -14,9 +14,7 @@ namespace UnityEngine
         internal override void SetName(string value) { if (m_gameObject != null) m_gameObject.name = value; else base.SetName(value); }
 
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
     }
 
@@ -38,7 +36,5 @@ namespace UnityEngine
 
         /// <summary>Runs the routine at once up to its first yield; null (and a log line) when the object is inactive.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) => CoroutineRunner.Start(this, routine);
-        public void StopCoroutine(Coroutine routine) => CoroutineRunner.Stop(routine);
-        public void StopAllCoroutines() => CoroutineRunner.StopAll(this);
     }
 }

@@ -28,12 +28,10 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Cloner.Instantiate(original, null);
         public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent);
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent);
 
         /// <summary>Takes effect at the end of the frame; until then the object still counts as alive.</summary>
         public static void Destroy(Object obj) => EngineHost.DestroyLater(obj, 0f);
-        public static void Destroy(Object obj, float t) => EngineHost.DestroyLater(obj, t);
         public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj);
         public static T FindObjectOfType<T>() where T : Object => EngineHost.FindObjectOfType(typeof(T)) as T;
         public static void DontDestroyOnLoad(Object target) { }

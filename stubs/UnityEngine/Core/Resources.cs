@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Resources.Load, reading the JSON data under Assets/Game/Resources. Not the engine; just enough for the scripts.
-using System;
-
 namespace UnityEngine
 {
     /// <summary>Loads &lt;EngineHost.ResourcesRoot&gt;/Assets/Game/Resources/&lt;path&gt;.json. Prefabs come back as
@@ -11,6 +9,5 @@ namespace UnityEngine
     {
         public static Object Load(string path) => JsonAssetLoader.Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => JsonAssetLoader.Load(path, typeof(T)) as T;
-        public static Object Load(string path, Type systemTypeInstance) => JsonAssetLoader.Load(path, systemTypeInstance ?? typeof(Object));
     }
 }

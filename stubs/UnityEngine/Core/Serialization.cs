@@ -154,7 +154,6 @@ namespace UnityEngine
             Transform dt = go.m_transform;
             dt.m_localPosition = st.m_localPosition;
             dt.m_localScale = st.m_localScale;
-            dt.m_localRotation = st.m_localRotation;
             if (st is RectTransform sr) ((RectTransform)dt).m_sizeDelta = sr.m_sizeDelta;
             map[src] = go;
             map[st] = dt;

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         readonly string m_text;
 
-        public TextAsset() : this("") { }
         public TextAsset(string text) { m_text = text ?? ""; }
 
         public string text => m_text;

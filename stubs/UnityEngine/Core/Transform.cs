@@ -10,7 +10,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Transform> m_children = new List<Transform>();
         [NonSerialized] internal Vector3 m_localPosition;
         [NonSerialized] internal Vector3 m_localScale = new Vector3(1, 1, 1);
-        [NonSerialized] internal Quaternion m_localRotation = Quaternion.identity;
 
         internal Transform() { }
 
@@ -33,8 +32,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
         public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
-        public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value; }
-        public Quaternion rotation { get => m_localRotation; set => m_localRotation = value; }
 
         public Vector3 lossyScale => m_parent == null ? m_localScale : Mul(m_parent.lossyScale, m_localScale);
         public Vector3 position

@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         public string name;
         public float normalizedTime;
-        public float length;
-        public float speed;
         public bool loop;
         /// <summary>True for the state's name, or "Base Layer." + name.</summary>
         public bool IsName(string stateName) => stateName == name || stateName == "Base Layer." + name;
@@ -44,12 +42,10 @@ namespace UnityEngine
             AnimationClip clip = FindClip(m_state);
             return new AnimatorStateInfo
             {
-                name = m_state, normalizedTime = RawNormalizedTime(), speed = m_speed,
-                length = clip != null ? clip.length : 0f, loop = clip != null && clip.isLooping,
+                name = m_state, normalizedTime = RawNormalizedTime(),
+                loop = clip != null && clip.isLooping,
             };
         }
-
-        public bool HasState(int layerIndex, string stateName) => FindClip(StripLayer(stateName)) != null;
 
         float RawNormalizedTime()
         {
@@ -82,7 +78,6 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         public bool mute;
-        public bool playOnAwake;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         [NonSerialized] bool m_playing;
         [NonSerialized] float m_startTime;
@@ -113,14 +108,5 @@ namespace UnityEngine
         }
 
         public void Stop() { m_playing = false; m_offset = 0f; }
-
-        public void Pause()
-        {
-            if (!m_playing) return;
-            m_offset = time;
-            m_playing = false;
-        }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.Rendering): renderers, TextMesh, SortingGroup, Camera and Screen. Not the engine; just enough for the scripts.
-using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -30,9 +29,7 @@ namespace UnityEngine
     {
         public Material m_material;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
 
-        public Material sharedMaterial { get => m_material; set => m_material = value; }
         /// <summary>This renderer's own material, copied from the shared one on first read.</summary>
         public Material material
         {
@@ -41,23 +38,18 @@ namespace UnityEngine
         }
     }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
-
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
+        public bool flipX;
         public Vector2 size = Vector2.one;
-        public SpriteDrawMode drawMode;
     }
 
     public class TextMesh : Component
     {
         public string text = "";
         public Color color = Color.white;
-        public int fontSize;
-        public float characterSize = 1f;
     }
 
     /// <summary>Screen size in pixels (portrait 720x1280 by default; the host may set it).</summary>
@@ -65,33 +57,12 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 720;
         public static int height { get; set; } = 1280;
-        public static float dpi { get; set; } = 320f;
     }
 
     /// <summary>An orthographic camera. By default one world unit is one screen pixel (orthographicSize = half the screen height).</summary>
     public class Camera : Behaviour
     {
-        static readonly List<Camera> s_cameras = new List<Camera>();
-
         public float orthographicSize = 640f;
-        public bool orthographic = true;
-        public Color backgroundColor = Color.black;
-        public float depth;
-
-        public Camera() { lock (s_cameras) s_cameras.Add(this); }
-
-        /// <summary>The first camera that is alive, enabled and active in the hierarchy.</summary>
-        public static Camera main
-        {
-            get
-            {
-                lock (s_cameras)
-                {
-                    s_cameras.RemoveAll(c => c == null);
-                    return s_cameras.Find(c => c.isActiveAndEnabled);
-                }
-            }
-        }
 
         float PixelsToWorld => 2f * orthographicSize / Screen.height;
 
@@ -101,13 +72,6 @@ namespace UnityEngine
             float k = PixelsToWorld;
             return new Vector3(p.x + (screen.x - Screen.width / 2f) * k, p.y + (screen.y - Screen.height / 2f) * k, p.z + screen.z);
         }
-
-        public Vector3 WorldToScreenPoint(Vector3 world)
-        {
-            Vector3 p = transform.position;
-            float k = PixelsToWorld;
-            return new Vector3((world.x - p.x) / k + Screen.width / 2f, (world.y - p.y) / k + Screen.height / 2f, world.z - p.z);
-        }
     }
 }
 
@@ -116,6 +80,5 @@ namespace UnityEngine.Rendering
     public class SortingGroup : Behaviour
     {
         public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
 }

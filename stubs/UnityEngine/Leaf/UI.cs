@@ -9,19 +9,16 @@ namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
-        public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
         public bool ignoreParentGroups;
     }
 }
 
 namespace UnityEngine.UI
 {
-    public class Graphic : UIBehaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public Material m_material;
 
         /// <summary>This graphic's own material, made (or copied from the assigned one) on first read, so SetFloat touches only it.</summary>
@@ -35,24 +32,14 @@ namespace UnityEngine.UI
         public virtual void SetNativeSize() { }
     }
 
-    public class MaskableGraphic : Graphic
-    {
-        public bool maskable = true;
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         public Sprite sprite;
-        public Type type;
-        public bool preserveAspect;
         public float m_fillAmount = 1f;
 
         public float fillAmount { get => m_fillAmount; set => m_fillAmount = Mathf.Clamp01(value); }
@@ -64,28 +51,18 @@ namespace UnityEngine.UI
         }
     }
 
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
-
-        public override void SetNativeSize()
-        {
-            if (texture != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(texture.width, texture.height);
-        }
-    }
+    public class RawImage : Graphic { }
 
     public struct SpriteState
     {
         public Sprite highlightedSprite;
         public Sprite pressedSprite;
-        public Sprite selectedSprite;
         public Sprite disabledSprite;
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
         public SpriteState spriteState;
 
         /// <summary>interactable, and no CanvasGroup above (up to one that ignores its parents) forbids it.</summary>
@@ -111,7 +88,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable()) onClick.Invoke();
+            if (isActiveAndEnabled && IsInteractable()) onClick.Invoke();
         }
     }
 
@@ -129,8 +106,7 @@ namespace UnityEngine.UI
         public bool m_isOn;
         public ToggleGroup m_group;
 
-        public bool isOn { get => m_isOn; set => Set(value, true); }
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
+        public bool isOn { get => m_isOn; set => Set(value); }
 
         public ToggleGroup group
         {
@@ -145,14 +121,14 @@ namespace UnityEngine.UI
             }
         }
 
-        void Set(bool value, bool notify)
+        void Set(bool value)
         {
             if (m_group != null) m_group.RegisterToggle(this);
             if (m_isOn == value) return;
             m_isOn = value;
-            if (value && m_group != null) m_group.NotifyToggleOn(this, notify);
+            if (value && m_group != null) m_group.NotifyToggleOn(this);
             if (graphic != null) graphic.enabled = value;
-            if (notify) onValueChanged.Invoke(value);
+            onValueChanged.Invoke(value);
         }
 
         protected virtual void OnEnable()
@@ -162,13 +138,13 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (!IsActive() || !IsInteractable()) return;
+            if (!isActiveAndEnabled || !IsInteractable()) return;
             if (m_isOn && m_group != null && !m_group.allowSwitchOff) return;
             isOn = !m_isOn;
         }
     }
 
-    public class ToggleGroup : UIBehaviour
+    public class ToggleGroup : MonoBehaviour
     {
         // Kept outside the component so a copy of the group (Instantiate) starts with its own, empty list.
         static readonly ConditionalWeakTable<ToggleGroup, List<Toggle>> s_toggles = new ConditionalWeakTable<ToggleGroup, List<Toggle>>();
@@ -193,25 +169,16 @@ namespace UnityEngine.UI
         public void UnregisterToggle(Toggle toggle) => Toggles.Remove(toggle);
 
         /// <summary>Turns every other toggle of the group off.</summary>
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
+        public void NotifyToggleOn(Toggle toggle)
         {
             foreach (Toggle t in Toggles.ToArray())
-                if (t != toggle)
-                {
-                    if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-                }
+                if (t != toggle) t.isOn = false;
         }
 
-        public bool AnyTogglesOn() => Toggles.Exists(t => t.isOn);
-        public IEnumerable<Toggle> ActiveToggles() => Toggles.FindAll(t => t.isOn);
-
         /// <summary>Turns all toggles of the group off, firing their events.</summary>
-        public void SetAllTogglesOff(bool sendCallback = true)
+        public void SetAllTogglesOff()
         {
-            foreach (Toggle t in Toggles.ToArray())
-            {
-                if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-            }
+            foreach (Toggle t in Toggles.ToArray()) t.isOn = false;
         }
     }
 
@@ -226,22 +193,15 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged = new SliderEvent();
 
         /// <summary>Clamped to [minValue, maxValue] (rounded with wholeNumbers); fires onValueChanged when it changes.</summary>
-        public float value { get => m_value; set => Set(value, true); }
-        public void SetValueWithoutNotify(float v) => Set(v, false);
+        public float value { get => m_value; set => Set(value); }
 
-        public float normalizedValue
-        {
-            get => maxValue == minValue ? 0f : Mathf.InverseLerp(minValue, maxValue, m_value);
-            set => this.value = Mathf.Lerp(minValue, maxValue, value);
-        }
-
-        void Set(float v, bool notify)
+        void Set(float v)
         {
             v = Mathf.Clamp(v, Mathf.Min(minValue, maxValue), Mathf.Max(minValue, maxValue));
             if (wholeNumbers) v = Mathf.Round(v);
             if (m_value == v) return;
             m_value = v;
-            if (notify) onValueChanged.Invoke(v);
+            onValueChanged.Invoke(v);
         }
     }
 }
