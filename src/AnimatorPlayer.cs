@@ -9,7 +9,6 @@ public class AnimatorPlayer : MonoBehaviour
     Animator m_animator;
     string m_clipName;
     float m_playSpeed = 1f;
-    bool m_stopped = true;
     int m_playFrame = -1;
 
     Animator animator {
@@ -35,7 +34,7 @@ public class AnimatorPlayer : MonoBehaviour
     /// </summary>
     public bool PLAYING {
         get {
-            if (m_stopped || animator == null || !gameObject.activeInHierarchy) {
+            if (m_clipName == null || !gameObject.activeInHierarchy) {
                 return false;
             }
             if (Time.frameCount == m_playFrame) {
@@ -50,28 +49,20 @@ public class AnimatorPlayer : MonoBehaviour
     /// Plays the state from its start; a hidden object (an effect) is shown first.
     /// </summary>
     public void Play(string clipName, float speed = 1f) {
-        if (!gameObject.activeSelf) {
-            gameObject.SetActive(true);
-        }
+        gameObject.SetActive(true);
         m_clipName = clipName;
         m_playSpeed = speed;
-        m_stopped = false;
         m_playFrame = Time.frameCount;
-        if (animator != null) {
-            animator.speed = speed;
-            animator.Play(clipName, -1, 0f);
-        }
+        animator.speed = speed;
+        animator.Play(clipName, -1, 0f);
     }
 
     /// <summary>
     /// Stops the clip and hides the object that Play showed (a looping effect ends with it).
     /// </summary>
     public void Stop() {
-        m_stopped = true;
         m_clipName = null;
-        if (animator != null) {
-            animator.speed = 0f;
-        }
+        animator.speed = 0f;
         gameObject.SetActive(false);
     }
 }

@@ -10,7 +10,6 @@ using UnityEngine.UI;
 public class AutoContainer : MonoBehaviour, IAutoContainer
 {
     Dictionary<string, Transform> m_descendants = new Dictionary<string, Transform>();
-    Dictionary<string, AutoWidget> m_widgets = new Dictionary<string, AutoWidget>();
     HashSet<Button> m_hookedButtons = new HashSet<Button>();
     Action<string> m_clkHook;
     bool m_eventEnable = true;
@@ -20,20 +19,15 @@ public class AutoContainer : MonoBehaviour, IAutoContainer
     }
 
     public IAutoWidget GetWidget(string name) {
-        AutoWidget widget;
-        if (m_widgets.TryGetValue(name, out widget) && widget != null) {
-            return widget;
-        }
         Transform t = findDescendant(name);
         if (t == null) {
             return VirtualWidget.Instance;
         }
-        widget = t.GetComponent<AutoWidget>();
+        AutoWidget widget = t.GetComponent<AutoWidget>();
         if (widget == null) {
             widget = t.gameObject.AddComponent<AutoWidget>();
+            widget.SetContainer(this);
         }
-        widget.SetContainer(this);
-        m_widgets[name] = widget;
         return widget;
     }
 
@@ -41,11 +35,6 @@ public class AutoContainer : MonoBehaviour, IAutoContainer
         Transform t = findDescendant(name);
         if (t == null) {
             return null;
-        }
-        // Transform and RectTransform are the object's own transform.
-        T component = t as T;
-        if (component != null) {
-            return component;
         }
         return t.GetComponent<T>();
     }
@@ -80,10 +69,8 @@ public class AutoContainer : MonoBehaviour, IAutoContainer
         m_eventEnable = enable;
         if (!enable) {
             // A button held when input goes off must be pressed again once it comes back.
-            foreach (var widget in m_widgets.Values) {
-                if (widget != null) {
-                    widget.ClearPressed();
-                }
+            foreach (var widget in GetComponentsInChildren<AutoWidget>(true)) {
+                widget.ClearPressed();
             }
         }
     }

@@ -29,7 +29,7 @@ public class AutoWidget : MonoBehaviour, IAutoWidget, IPointerDownHandler, IPoin
     }
 
     bool eventEnable {
-        get { return m_container == null || m_container.EVENT_ENABLE; }
+        get { return m_container.EVENT_ENABLE; }
     }
 
     void OnDisable() {
@@ -64,7 +64,7 @@ public class AutoWidget : MonoBehaviour, IAutoWidget, IPointerDownHandler, IPoin
     }
 
     public bool IsButtonPressed() {
-        return m_pressed && eventEnable && gameObject.activeInHierarchy;
+        return m_pressed;
     }
 
     public void SetValue(object value) {
@@ -99,9 +99,7 @@ public class AutoWidget : MonoBehaviour, IAutoWidget, IPointerDownHandler, IPoin
         if (button == null) {
             // A widget clicked without a Button of its own (a text or an image) gets one.
             button = gameObject.AddComponent<Button>();
-            if (m_container != null) {
-                m_container.HookButton(button);
-            }
+            m_container.HookButton(button);
         }
         button.onClick.AddListener(onButtonClick);
         m_buttonListened = true;

@@ -15,48 +15,28 @@ namespace strange.examples.stranger266.game
 
         protected override void mapBindings()
         {
-            // Models and services are singletons.
-            injectionBinder.Bind<IGameCtxModel>().To<GameCtxModel>().ToSingleton();
-            injectionBinder.Bind<IPlayerModel>().To<PlayerModel>().ToSingleton();
-            injectionBinder.Bind<IHeroModel>().To<HeroModel>().ToSingleton();
-            injectionBinder.Bind<ILevelModel>().To<LevelModel>().ToSingleton();
-            injectionBinder.Bind<IAchievementModel>().To<AchievementModel>().ToSingleton();
-            injectionBinder.Bind<IAdModel>().To<AdModel>().ToSingleton();
-            injectionBinder.Bind<IIapStoreModel>().To<IapStoreModel>().ToSingleton();
-            injectionBinder.Bind<IStoreModel>().To<StoreModel>().ToSingleton();
-            injectionBinder.Bind<ILootModel>().To<LootModel>().ToSingleton();
-            injectionBinder.Bind<IMagicBagModel>().To<MagicBagModel>().ToSingleton();
-            injectionBinder.Bind<ISkillModel>().To<SkillModel>().ToSingleton();
-            injectionBinder.Bind<IMapItemModel>().To<MapItemModel>().ToSingleton();
-            injectionBinder.Bind<ISavingService>().To<SavingService>().ToSingleton();
-            injectionBinder.Bind<IAudioService>().To<AudioService>().ToSingleton();
-            injectionBinder.Bind<ISystemService>().To<SystemService>().ToSingleton();
-            injectionBinder.Bind<ITrackService>().To<TrackService>().ToSingleton();
-            injectionBinder.Bind<IAdService>().To<AdService>().ToSingleton();
-            injectionBinder.Bind<IIapService>().To<IapService>().ToSingleton();
-
-            // InjectModel lists the model and service interfaces, so that InitGameCmd can start
-            // every service and load every model.
+            // Models and services are singletons. InjectModel lists their interfaces, so that
+            // InitGameCmd can start every service and load every model.
             injectionBinder.Bind<InjectModel>().ToSingleton();
             InjectModel injectModel = injectionBinder.GetInstance<InjectModel>();
-            injectModel.AddInjectType(typeof(IGameCtxModel));
-            injectModel.AddInjectType(typeof(IPlayerModel));
-            injectModel.AddInjectType(typeof(IHeroModel));
-            injectModel.AddInjectType(typeof(ILevelModel));
-            injectModel.AddInjectType(typeof(IAchievementModel));
-            injectModel.AddInjectType(typeof(IAdModel));
-            injectModel.AddInjectType(typeof(IIapStoreModel));
-            injectModel.AddInjectType(typeof(IStoreModel));
-            injectModel.AddInjectType(typeof(ILootModel));
-            injectModel.AddInjectType(typeof(IMagicBagModel));
-            injectModel.AddInjectType(typeof(ISkillModel));
-            injectModel.AddInjectType(typeof(IMapItemModel));
-            injectModel.AddInjectType(typeof(ISavingService));
-            injectModel.AddInjectType(typeof(IAudioService));
-            injectModel.AddInjectType(typeof(ISystemService));
-            injectModel.AddInjectType(typeof(ITrackService));
-            injectModel.AddInjectType(typeof(IAdService));
-            injectModel.AddInjectType(typeof(IIapService));
+            bindSingleton<IGameCtxModel, GameCtxModel>(injectModel);
+            bindSingleton<IPlayerModel, PlayerModel>(injectModel);
+            bindSingleton<IHeroModel, HeroModel>(injectModel);
+            bindSingleton<ILevelModel, LevelModel>(injectModel);
+            bindSingleton<IAchievementModel, AchievementModel>(injectModel);
+            bindSingleton<IAdModel, AdModel>(injectModel);
+            bindSingleton<IIapStoreModel, IapStoreModel>(injectModel);
+            bindSingleton<IStoreModel, StoreModel>(injectModel);
+            bindSingleton<ILootModel, LootModel>(injectModel);
+            bindSingleton<IMagicBagModel, MagicBagModel>(injectModel);
+            bindSingleton<ISkillModel, SkillModel>(injectModel);
+            bindSingleton<IMapItemModel, MapItemModel>(injectModel);
+            bindSingleton<ISavingService, SavingService>(injectModel);
+            bindSingleton<IAudioService, AudioService>(injectModel);
+            bindSingleton<ISystemService, SystemService>(injectModel);
+            bindSingleton<ITrackService, TrackService>(injectModel);
+            bindSingleton<IAdService, AdService>(injectModel);
+            bindSingleton<IIapService, IapService>(injectModel);
 
             // Signals that run a command.
             commandBinder.Bind<StartupSignal>().To<InitGameCmd>();
@@ -128,6 +108,12 @@ namespace strange.examples.stranger266.game
             mediationBinder.Bind<UITavernView>().To<UITavernMediator>();
             mediationBinder.Bind<UITitleView>().To<UITitleMediator>();
             mediationBinder.Bind<UITutorialView>().To<UITutorialMediator>();
+        }
+
+        private void bindSingleton<TInterface, TImpl>(InjectModel injectModel) where TImpl : TInterface
+        {
+            injectionBinder.Bind<TInterface>().To<TImpl>().ToSingleton();
+            injectModel.AddInjectType(typeof(TInterface));
         }
     }
 }

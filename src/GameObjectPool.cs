@@ -7,14 +7,14 @@ using UnityEngine;
 /// </summary>
 public class GameObjectPool
 {
-    static GameObjectPool s_instance;
+    static GameObjectPool m_instance;
 
     public static GameObjectPool Instance {
         get {
-            if (s_instance == null) {
-                s_instance = new GameObjectPool();
+            if (m_instance == null) {
+                m_instance = new GameObjectPool();
             }
-            return s_instance;
+            return m_instance;
         }
     }
 
@@ -26,33 +26,27 @@ public class GameObjectPool
     public GameObject CreateGO(string path, Transform parent) {
         checkRoot();
         GameObject prefab;
-        if (!m_prefabs.TryGetValue(path, out prefab) || prefab == null) {
+        if (!m_prefabs.TryGetValue(path, out prefab)) {
             prefab = Resources.Load<GameObject>(path);
             if (prefab == null) {
                 Debug.LogError("GameObjectPool: no prefab at " + path);
                 return null;
             }
-            m_prefabs[path] = prefab;
+            m_prefabs.Add(path, prefab);
         }
 
         Stack<GameObject> free;
-        if (m_freeObjects.TryGetValue(path, out free)) {
-            while (free.Count > 0) {
-                GameObject go = free.Pop();
-                // A pooled copy may have been destroyed with its scene.
-                if (go == null) {
-                    continue;
-                }
-                go.transform.SetParent(parent, false);
-                go.transform.localScale = prefab.transform.localScale;
-                go.SetActive(true);
-                foreach (var mapObject in go.GetComponentsInChildren<BaseMapObject>(true)) {
-                    // The subclasses' reset leaves out the base one, so a copy that died comes back alive here.
-                    mapObject.ALIVE = true;
-                    mapObject.reset();
-                }
-                return go;
+        if (m_freeObjects.TryGetValue(path, out free) && free.Count > 0) {
+            GameObject go = free.Pop();
+            go.transform.SetParent(parent, false);
+            go.transform.localScale = prefab.transform.localScale;
+            go.SetActive(true);
+            foreach (var mapObject in go.GetComponentsInChildren<BaseMapObject>(true)) {
+                // The subclasses' reset leaves out the base one, so a copy that died comes back alive here.
+                mapObject.ALIVE = true;
+                mapObject.reset();
             }
+            return go;
         }
 
         GameObject created = Object.Instantiate(prefab, parent);
@@ -61,17 +55,11 @@ public class GameObjectPool
     }
 
     public void DestroyGO(GameObject go) {
-        if (go == null) {
-            return;
-        }
         checkRoot();
         string path;
         if (!m_paths.TryGetValue(go, out path)) {
             // Not made here, so there is nothing to reuse it for.
             Object.Destroy(go);
-            return;
-        }
-        if (go.transform.parent == m_root.transform) {
             return;
         }
         go.SetActive(false);

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Best score per level, keyed by level index.
-/// Scores are keyed by level index, while ILevelModel keys its data by level name.
+/// Best score per level, keyed by level index, while ILevelModel keys its data by level name.
 /// </summary>
 public interface IAchievementModel : IBaseModel
 {

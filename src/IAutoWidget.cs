@@ -14,8 +14,7 @@ public interface IAutoWidget
     void SetEnable(bool enable);
 
     /// <summary>
-    /// A Text or TextMesh shows value.ToString(), an Image takes a Sprite, a Toggle a bool and a
-    /// Slider a number.
+    /// A Text or TextMesh shows value.ToString(); an Image takes a Sprite.
     /// </summary>
     void SetValue(object value);
 

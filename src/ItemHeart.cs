@@ -15,10 +15,7 @@ public class ItemHeart : MonoBehaviour
         for (int i = 0; i < m_hearts.Count; ++i) {
             Image heart = m_hearts[i];
             heart.gameObject.SetActive(i < count);
-            Sprite look = i < count - emptyCount ? m_heartFull : m_heartEmpty;
-            if (look != null) {
-                heart.sprite = look;
-            }
+            heart.sprite = i < count - emptyCount ? m_heartFull : m_heartEmpty;
         }
     }
 }

@@ -37,8 +37,6 @@ public class ItemIap : MonoBehaviour
     }
 
     void onBuy() {
-        if (m_callback != null) {
-            m_callback(m_sku);
-        }
+        m_callback(m_sku);
     }
 }

@@ -24,15 +24,10 @@ public class MapBlock : ScriptableObject
         block.m_name = m_name;
         block.m_width = m_width;
         block.m_height = m_height;
-        block.m_tiles = copyLayer(m_tiles);
-        block.m_tileDecos = copyLayer(m_tileDecos);
-        block.m_staticObjects = copyLayer(m_staticObjects);
+        block.m_tiles = (string[])m_tiles.Clone();
+        block.m_tileDecos = (string[])m_tileDecos.Clone();
+        block.m_staticObjects = (string[])m_staticObjects.Clone();
         block.m_needRandomTrap = m_needRandomTrap;
         return block;
-    }
-
-    private static string[] copyLayer(string[] layer)
-    {
-        return layer == null ? null : (string[])layer.Clone();
     }
 }

@@ -42,30 +42,24 @@ public static class MapUtils
     {
         List<int> emptyCells = getEmptyCells(block);
 
-        if (levelInfo.m_traps != null && levelInfo.m_traps.Count > 0)
+        int trapCount = Random.Range(levelInfo.m_minTrapCount, levelInfo.m_maxTrapCount + 1);
+        for (int i = 0; i < trapCount && emptyCells.Count > 0; ++i)
         {
-            int trapCount = Random.Range(levelInfo.m_minTrapCount, levelInfo.m_maxTrapCount + 1);
-            for (int i = 0; i < trapCount && emptyCells.Count > 0; ++i)
-            {
-                string trap = levelInfo.m_traps[GameUtils.GetRandomIndexByWeights(levelInfo.m_trapWeights)];
-                putInRandomCell(block, emptyCells, trap);
-            }
+            string trap = levelInfo.m_traps[GameUtils.GetRandomIndexByWeights(levelInfo.m_trapWeights)];
+            putInRandomCell(block, emptyCells, trap);
         }
 
-        if (lootList != null && lootList.Count > 0)
+        List<int> lootWeights = new List<int>();
+        foreach (var loot in lootList)
         {
-            List<int> lootWeights = new List<int>();
-            foreach (var loot in lootList)
-            {
-                lootWeights.Add(loot.m_weight);
-            }
+            lootWeights.Add(loot.m_weight);
+        }
 
-            int boxCount = Random.Range(levelInfo.m_minBoxCount, levelInfo.m_maxBoxCount + 1);
-            for (int i = 0; i < boxCount && emptyCells.Count > 0; ++i)
-            {
-                string box = lootList[GameUtils.GetRandomIndexByWeights(lootWeights)].m_boxRes;
-                putInRandomCell(block, emptyCells, box);
-            }
+        int boxCount = Random.Range(levelInfo.m_minBoxCount, levelInfo.m_maxBoxCount + 1);
+        for (int i = 0; i < boxCount && emptyCells.Count > 0; ++i)
+        {
+            string box = lootList[GameUtils.GetRandomIndexByWeights(lootWeights)].m_boxRes;
+            putInRandomCell(block, emptyCells, box);
         }
     }
 

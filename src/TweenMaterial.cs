@@ -22,12 +22,12 @@ public class TweenMaterial : UITweener
 	}
 
 	/// <summary>
-	/// Reads and writes the renderer's own material (0 when there is no renderer).
+	/// Reads and writes the renderer's own material.
 	/// </summary>
 	public float value
 	{
-		get { return Renderer != null ? Renderer.material.GetFloat(property) : 0f; }
-		set { if (Renderer != null) Renderer.material.SetFloat(property, value); }
+		get { return Renderer.material.GetFloat(property); }
+		set { Renderer.material.SetFloat(property, value); }
 	}
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = factor >= 1f ? to : Mathf.Lerp(from, to, factor); }

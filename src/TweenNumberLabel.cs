@@ -29,10 +29,10 @@ public class TweenNumberLabel : UITweener
 		get
 		{
 			int number;
-			if (Label == null || !int.TryParse(Label.text, out number)) return 0;
+			if (!int.TryParse(Label.text, out number)) return 0;
 			return number;
 		}
-		set { if (Label != null) Label.text = value.ToString(); }
+		set { Label.text = value.ToString(); }
 	}
 
 	protected override void OnUpdate(float factor, bool isFinished)

@@ -16,9 +16,7 @@ public class UIAnimatorPlayer : MonoBehaviour
         if (string.IsNullOrEmpty(clipName)) {
             return;
         }
-        if (!gameObject.activeSelf) {
-            gameObject.SetActive(true);
-        }
+        gameObject.SetActive(true);
         if (m_animator == null) {
             m_animator = GetComponent<Animator>();
         }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Panel code shared by more than one mediator.
 /// </summary>
@@ -13,22 +15,18 @@ public static class UICommon
         ui.SetValue("txtIncome", "+" + ctx.LEVEL_INCOME);
         ui.SetValue("txtGold", player.GetGold().ToString());
 
-        int slot = 1;
-        foreach (string id in ctx.LEVEL_COLLECTED_ITEMS) {
+        List<string> items = new List<string>(ctx.LEVEL_COLLECTED_ITEMS);
+        for (int slot = 1; ; ++slot) {
             IAutoWidget widget = ui.GetWidget("itemCollect" + slot);
+            // Past the panel's last slot GetWidget gives a virtual widget.
             if (widget.IsVirtual()) {
                 break;
             }
-            widget.SetEnable(true);
-            widget.SetValue(mapItem.GetMapItemById(id).icon);
-            ++slot;
-        }
-        // Past the panel's last slot GetWidget gives a virtual widget.
-        IAutoWidget rest = ui.GetWidget("itemCollect" + slot);
-        while (!rest.IsVirtual()) {
-            rest.SetEnable(false);
-            ++slot;
-            rest = ui.GetWidget("itemCollect" + slot);
+            bool used = slot <= items.Count;
+            widget.SetEnable(used);
+            if (used) {
+                widget.SetValue(mapItem.GetMapItemById(items[slot - 1]).icon);
+            }
         }
     }
 }

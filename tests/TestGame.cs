@@ -34,7 +34,7 @@ public static class TestGame
         Reset(prefsFile);
         new GameObject("GameRoot").AddComponent<GameRoot>();
         Panel<UILoadingView>(eUI.Loading, "Background:RawImage", "WaittingLogo");
-        Panel<GameCtrlView>(eUI.None).GetComponent<BaseView>();
+        Panel<GameCtrlView>(eUI.None);
         RunUntil(() => Get<IGameCtxModel>().CURRENT_SCENE == eScene.Title && !Get<IGameCtxModel>().IN_LOADING);
     }
 
