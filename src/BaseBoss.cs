@@ -34,6 +34,12 @@ public class BaseBoss : StaticObject
 		byePop.gameObject.SetActive(false);
 	}
 
+	public override void reset()
+	{
+		base.reset();
+		Awake();
+	}
+
 	override public void onHitOtherObject(GameObject other)
 	{
 		// m_meet makes the farewell run once, even if several hits arrive.

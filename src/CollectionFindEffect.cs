@@ -14,6 +14,12 @@ public class CollectionFindEffect : StaticObject
 
     #endregion
 
+    public override void reset()
+    {
+        base.reset();
+        Start();
+    }
+
     #region Private functions
 
     /// <summary>

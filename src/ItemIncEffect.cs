@@ -17,6 +17,12 @@ public class ItemIncEffect : StaticObject
 
     #endregion
 
+    public override void reset()
+    {
+        base.reset();
+        Start();
+    }
+
     #region Private functions
 
     /// <summary>

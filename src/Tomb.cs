@@ -10,6 +10,12 @@ public class Tomb : StaticObject {
     bool m_disappear = false;
     float m_timer = 0;
 
+    public override void reset() {
+        base.reset();
+        m_hitted = m_disappear = false;
+        m_timer = 0;
+    }
+
     public override void onHitOtherObject(GameObject other) {
         if (other.GetComponent<BaseMapObject>().m_type == eMapObject.hero) {
             // Drawn above the rest of the map while the 0.3 second fade plays.

@@ -6,6 +6,12 @@ public class WarningSign : StaticObject
 
     private float m_timer = 0;
 
+    public override void reset()
+    {
+        base.reset();
+        m_timer = 0;
+    }
+
     #region MonoBehaviour
 
     /// <summary>

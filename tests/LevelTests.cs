@@ -1,4 +1,4 @@
-// Issue 5: a level plays on the stand-in (generation, hero, hazards, loot, tomb, skill and supplies, boss, game over).
+// A level plays on the stand-in (generation, hero, hazards, loot, tomb, skill and supplies, boss, game over).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -219,8 +219,8 @@ public class LevelTests
             play(placed: (placed ?? "").Split(';'));
             if (x > 5)
                 walk("btnRight", x, 5);
-            until(() => hero.HP < 3);
-            Assert.NotNull(mover());
+            BaseMapObject seen = null;
+            until(() => (seen = seen ?? mover()) != null && hero.HP < 3);
             Assert.Equal(2, hero.HP);
             Assert.True(hero.INVINCIBLE);
             run(1);
@@ -328,6 +328,40 @@ public class LevelTests
         Assert.Equal((40, 50, true, 40, 0), (ctx.LEVEL_DISTANCE, gold, ctx.LAST_NEW_RECORD, levels.GetMaxDistance("Level01"), levels.GetTombPosition("Level01")));
         Assert.Equal(("40m", "+40", "10"), (text(m_over, "txtDistance"), text(m_over, "txtIncome"), text(m_over, "txtGold")));
         Assert.False(shown(m_over, "itemCollect1"));
+    }
+
+    [Fact]
+    public void ALevelPlayedAgainInOneStartBringsBackItsBossAndItsTombAsNew()
+    {
+        boot(calm: true);
+        var charging = new List<float>();
+        TestGame.Get<BossStatusChangeSignal>().AddListener((skill, progress) => charging.Add(progress));
+        void tombAndBoss()
+        {
+            int row = Enumerable.Range(0, 11).Single(y => at(10, y) == "Tomb");
+            walk("btnRight", 10, 5);
+            if (row != 5)
+                walk(row > 5 ? "btnUp" : "btnDown", 10, row);
+            run(1);
+            Assert.Equal(6, ctx.LEVEL_INCOME);
+            walk(row > 5 ? "btnDown" : "btnUp", 10, 5);
+            var boss = UnityEngine.Object.FindObjectOfType<BaseBoss>();
+            boss.coolDownTime = 1000;
+            charging.Clear();
+            hold("btnRight", () => boss.byePop.gameObject.activeSelf);
+            Assert.Contains(charging, p => p > 0 && p < 1);
+            until(() => m_over.activeSelf, 15);
+        }
+        levels.SetTombPosition("Level01", 1);
+        play();
+        tombAndBoss();
+        levels.SetTombPosition("Level01", 1);
+        TestGame.Click(m_over, "btnHome");
+        until(() => ctx.CURRENT_SCENE == eScene.Tavern && !ctx.IN_LOADING);
+        m_started = false;
+        TestGame.Get<EnterLevelSignal>().Dispatch();
+        until(() => m_started);
+        tombAndBoss();
     }
 
     [Fact]

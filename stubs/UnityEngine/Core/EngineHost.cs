@@ -36,7 +36,7 @@ namespace UnityEngine
             return Directory.GetCurrentDirectory();
         }
 
-        /// <summary>One frame: time, Start, Update, coroutines, trigger messages, LateUpdate, deferred Destroy, input flags.</summary>
+        /// <summary>One frame: time, Start, trigger messages (the physics step), Update, coroutines, LateUpdate, deferred Destroy, input flags.</summary>
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -46,9 +46,9 @@ namespace UnityEngine
                     mb.m_started = true;
                     Send(mb, "Start");
                 }
+            Physics2D.Step();
             CallAll("Update");
             CoroutineRunner.Step();
-            Physics2D.Step();
             CallAll("LateUpdate");
             for (int i = 0; i < s_pendingDestroy.Count; i++)
                 if (s_pendingDestroy[i].due <= Time.s_time + 1e-6)
