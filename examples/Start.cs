@@ -3,7 +3,6 @@
 // has switched to the Title scene, prints the scene and the save, and sends the app's pause on the way
 // out so the save is written. A second run loads that save.
 using System;
-using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,7 +11,6 @@ public static class Start
 {
     public static void Main(string[] args)
     {
-        EngineHost.ResourcesRoot = findProjectFolder();
         if (args.Length > 0)
             PlayerPrefs.FilePath = args[0];
         Console.WriteLine("Save file: " + PlayerPrefs.FilePath + (ObscuredPrefs.HasKey("SAVER") ? " (found)" : " (none yet)"));
@@ -56,13 +54,5 @@ public static class Start
         view.m_uiEnum = ui;
         view.m_initOpened = opened;
         go.SetActive(true);
-    }
-
-    static string findProjectFolder()
-    {
-        var dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "Assets", "Game", "Resources")))
-            dir = dir.Parent;
-        return dir != null ? dir.FullName : Directory.GetCurrentDirectory();
     }
 }

@@ -28,10 +28,6 @@ public class GameObjectPool
         GameObject prefab;
         if (!m_prefabs.TryGetValue(path, out prefab)) {
             prefab = Resources.Load<GameObject>(path);
-            if (prefab == null) {
-                Debug.LogError("GameObjectPool: no prefab at " + path);
-                return null;
-            }
             m_prefabs.Add(path, prefab);
         }
 

@@ -155,8 +155,6 @@ public class MapEditView : MonoBehaviour
     // Map
     public void SaveCurrentMap()
     {
-        if (m_curMap == null)
-            return;
         System.IO.File.WriteAllText(m_mapPath, JsonUtility.ToJson(m_curMap, true));
     }
 

@@ -7,11 +7,6 @@ using UnityEngine;
 public static class MapUtils
 {
     /// <summary>
-    /// Rows 0 to 10 are the playable band; traps and boxes go only there.
-    /// </summary>
-    private const int PLAY_ROWS = 11;
-
-    /// <summary>
     /// A 10 x 11 block with every cell of its three layers empty ("").
     /// </summary>
     public static MapBlock CreateBlankBlock()
@@ -68,8 +63,7 @@ public static class MapUtils
     private static List<int> getEmptyCells(MapBlock block)
     {
         List<int> cells = new List<int>();
-        int rows = Mathf.Min(block.m_height, PLAY_ROWS);
-        for (int y = 0; y < rows; ++y)
+        for (int y = 0; y < block.m_height; ++y)
         {
             for (int x = 0; x < block.m_width; ++x)
             {

@@ -170,7 +170,7 @@ public class ScreenTestsA
     }
 
     [Fact]
-    public void MagicBagFillsWithTimeUpToItsCapacityAndCollectingResetsTheClock()
+    public void MagicBagFillsWithTimeUpToItsCapacity()
     {
         Boot();
         var bag = Get<IMagicBagModel>();
@@ -183,16 +183,10 @@ public class ScreenTestsA
         bag.Refresh();
         Assert.Equal(50, bag.COIN_COUNT);
         Assert.True(bag.IS_FULL);
-        Get<CollectBagMoneySignal>().Dispatch();
-        Assert.Equal(60, Get<IPlayerModel>().GetGold());
-        Assert.Equal(0, bag.COIN_COUNT);
-        Assert.True(DateTime.UtcNow.Ticks - save().lastCollectBagTime < TimeSpan.TicksPerMinute);
-        bag.Refresh();
-        Assert.Equal(0, bag.COIN_COUNT);
     }
 
     [Fact]
-    public void CollectingTheBagFliesCoinsFromItToTheHudWhichCountsUpToTheNewGold()
+    public void CollectingTheBagResetsItsClockAndFliesCoinsFromItToTheHudWhichCountsUpToTheNewGold()
     {
         Boot();
         save().lastCollectBagTime = DateTime.UtcNow.AddMinutes(-30).Ticks;
@@ -211,6 +205,7 @@ public class ScreenTestsA
         Click(bagUI, "btnFetchMoney");
         Assert.Equal(35, Get<IPlayerModel>().GetGold());
         Assert.Equal(0, Get<IMagicBagModel>().COIN_COUNT);
+        Assert.True(DateTime.UtcNow.Ticks - save().lastCollectBagTime < TimeSpan.TicksPerMinute);
         var coins = hud.GetComponentsInChildren<ItemFlyingCoin>();
         Assert.Equal(2, coins.Length);
         foreach (var coin in coins)

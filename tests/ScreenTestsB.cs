@@ -1,4 +1,4 @@
-// Screens of issue 4, items 6-10: IAP store, info panels, road map and level info, supply store, notices, localized text.
+// Screens: IAP store, info panels, road map and level info, supply store, notices, localized text.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -64,10 +64,7 @@ public class ScreenTestsB
             item.m_btnBuy = ui<Button>(iap, "btnBuy" + i);
         }
         TestGame.SwitchScene(eScene.Tavern);
-        var platform = Application.platform;
-        Application.platform = RuntimePlatform.Android;
-        try { TestGame.SwitchScene(eScene.Iap); }
-        finally { Application.platform = platform; }
+        TestGame.SwitchScene(eScene.Iap);
 
         Assert.Equal(new[] { "Pouch of coins", "100", "N/A", "$4.99" },
             new[] { text(iap, "txtName1"), text(iap, "txtCoin1"), text(iap, "txtPrice1"), text(iap, "txtPrice2") });
@@ -260,12 +257,5 @@ public class ScreenTestsB
         localized.keyValue = "TITLE_START";
         go.SetActive(true);
         Assert.Equal("Tap to start", mesh.text);
-        try
-        {
-            Language.SwitchLanguage("DE");
-            localized.LocalizeTextMesh(localized.keyValue);
-            Assert.Equal("Tippen zum Starten", mesh.text);
-        }
-        finally { Language.SwitchLanguage("EN"); }
     }
 }

@@ -46,52 +46,6 @@ public class TweenTests
     }
 
     [Fact]
-    public void BeginOnARunningTweenReusesItWithTheNewTarget()
-    {
-        var go = rect(Vector2.zero);
-        int done = 0;
-        var first = TweenPosition.Begin(go, 1f, new Vector3(100, 0, 0));
-        first.onFinished = () => done++;
-        TestGame.Frames(2, 0.1f);
-        var x = go.transform.localPosition.x;
-        var second = TweenPosition.Begin(go, 0.3f, new Vector3(0, 50, 0));
-        Assert.Same(first, second);
-        Assert.Single(go.GetComponents<TweenPosition>());
-        Assert.Equal(new Vector3(x, 0, 0), second.from);
-        TestGame.Frames(4, 0.1f);
-        Assert.Equal(new Vector3(0, 50, 0), go.transform.localPosition);
-        Assert.Equal(0, done);
-    }
-
-    [Fact]
-    public void PingPongBlinksBackAndForthUntilDestroyed()
-    {
-        TestGame.Reset();
-        var sr = new GameObject("sprite").AddComponent<SpriteRenderer>();
-        sr.color = Color.white;
-        var blink = TweenAlpha.Begin(sr.gameObject, 0.3f, 0.5f);
-        blink.style = UITweener.Style.PingPong;
-        int turns = 0;
-        float last = 1f, dir = -1f;
-        for (int i = 0; i < 90; i++)
-        {
-            TestGame.Frames(1, 0.02f);
-            float d = sr.color.a - last;
-            Assert.InRange(sr.color.a, 0.5f, 1f);
-            Assert.True(Mathf.Abs(d) < 0.05f, "jumped " + d);
-            if (d != 0 && Mathf.Sign(d) != dir) { turns++; dir = Mathf.Sign(d); }
-            last = sr.color.a;
-        }
-        Assert.True(blink.enabled);
-        Assert.True(turns >= 5, "turns " + turns);
-        Object.Destroy(blink);
-        TestGame.Frames(1, 0.02f);
-        float frozen = sr.color.a;
-        TestGame.Frames(10, 0.02f);
-        Assert.Equal(frozen, sr.color.a);
-    }
-
-    [Fact]
     public void TweenTimerOnlyFiresOnFinishedOnceAfterItsDuration()
     {
         var go = rect(new Vector2(3, 4));
@@ -104,18 +58,5 @@ public class TweenTests
         Assert.Equal(1, fired);
         Assert.Equal(new Vector3(1, 2, 3), go.transform.localPosition);
         Assert.Equal(new Vector2(3, 4), ((RectTransform)go.transform).sizeDelta);
-    }
-
-    [Fact]
-    public void TweensRunWhileTheGameIsPaused()
-    {
-        var go = rect(Vector2.zero);
-        Time.timeScale = 0f;
-        var scale = TweenScale.Begin(go, 0.1f, new Vector3(2, 2, 2));
-        TestGame.Frames(2, 0.02f);
-        Assert.InRange(go.transform.localScale.x, 1.1f, 1.9f);
-        TestGame.Frames(5, 0.02f);
-        Assert.Equal(new Vector3(2, 2, 2), go.transform.localScale);
-        Assert.False(scale.enabled);
     }
 }

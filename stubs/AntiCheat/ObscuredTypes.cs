@@ -26,13 +26,12 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     {
         public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
 
-        /// <summary>The stored bytes; an empty array when the key is missing or not Base64.</summary>
+        /// <summary>The stored bytes; an empty array when the key is missing.</summary>
         public static byte[] GetByteArray(string key)
         {
             string s = PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null;
             if (string.IsNullOrEmpty(s)) return new byte[0];
-            try { return Convert.FromBase64String(s); }
-            catch (FormatException) { return new byte[0]; }
+            return Convert.FromBase64String(s);
         }
 
         public static void SetByteArray(string key, byte[] value)

@@ -25,7 +25,7 @@ public static class Language
     }
 
     /// <summary>Loads the strings of a language code (e.g. "EN"); false (and nothing changes) when it has no file.</summary>
-    public static bool SwitchLanguage(string code)
+    static bool SwitchLanguage(string code)
     {
         var table = load(code);
         if (table == null) return false;
@@ -60,14 +60,6 @@ public static class Language
         if (string.IsNullOrEmpty(code)) return null;
         var asset = Resources.Load<TextAsset>("Languages/" + code.ToUpperInvariant());
         if (asset == null) return null;
-        try
-        {
-            return JsonSerializer.Deserialize<Dictionary<string, string>>(asset.text) ?? new Dictionary<string, string>();
-        }
-        catch (JsonException e)
-        {
-            Debug.LogError("Language: Languages/" + code + " is not a JSON object of strings: " + e.Message);
-            return null;
-        }
+        return JsonSerializer.Deserialize<Dictionary<string, string>>(asset.text) ?? new Dictionary<string, string>();
     }
 }

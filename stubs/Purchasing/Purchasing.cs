@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): an offline store that answers at once; no billing. Not the library.
+// Stand-in for Unity IAP (UnityEngine.Purchasing): an offline store that answers on the next frame; no billing. Not the library.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,7 +15,7 @@ namespace UnityEngine.Purchasing
     public enum ProductType { Consumable }
     public enum PurchaseProcessingResult { Complete }
     public enum InitializationFailureReason { }
-    public enum PurchaseFailureReason { ProductUnavailable = 2, PaymentDeclined = 5 }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     /// <summary>
     /// The host's controls over the stand-in store (no script calls these). By default a purchase is
@@ -78,16 +78,11 @@ namespace UnityEngine.Purchasing
             return new ConfigurationBuilder();
         }
 
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             products.RemoveAll(p => p.id == id);
             products.Add(new ProductDefinition(id));
             return this;
-        }
-
-        public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
-        {
-            return AddProduct(id, type);
         }
     }
 
@@ -162,7 +157,7 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>Answers a purchase at once: ProcessPurchase when StandInStore.Paying, else OnPurchaseFailed(PaymentDeclined).</summary>
+    /// <summary>Answers a purchase on the next frame: ProcessPurchase when StandInStore.Paying, else OnPurchaseFailed(PaymentDeclined).</summary>
     class StandInController : IStoreController, IExtensionProvider, IGooglePlayStoreExtensions
     {
         readonly IStoreListener m_listener;
@@ -187,12 +182,7 @@ namespace UnityEngine.Purchasing
             yield return null;
             Object.Destroy(go);
             var product = products.WithID(productId);
-            if (product == null)
-            {
-                Debug.Log("[StandInStore] unknown product " + productId);
-                m_listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
-            }
-            else if (StandInStore.Paying)
+            if (StandInStore.Paying)
             {
                 Debug.Log("[StandInStore] purchase paid: " + productId);
                 m_listener.ProcessPurchase(new PurchaseEventArgs());

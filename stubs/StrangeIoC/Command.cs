@@ -46,10 +46,7 @@ namespace strange.extensions.command.impl
 
         public bool retain { get; set; }
 
-        public virtual void Execute()
-        {
-            throw new InvalidOperationException(CommandExceptionType.EXECUTE_OVERRIDE + ": " + GetType().FullName + " must override Execute().");
-        }
+        public virtual void Execute() { }
 
         /// <summary>Keeps the command alive after Execute returns, until Release.</summary>
         public void Retain() { retain = true; }
@@ -77,8 +74,6 @@ namespace strange.extensions.command.impl
 
         public ICommandBinding Bind(Type signalType)
         {
-            if (!typeof(IBaseSignal).IsAssignableFrom(signalType))
-                throw new ArgumentException(CommandExceptionType.NOT_A_SIGNAL + ": " + signalType.FullName + " is not a signal.");
             Binding b;
             if (m_bindings.TryGetValue(signalType, out b)) return b;
             m_injectionBinder.Bind(signalType).ToSingleton();
@@ -93,12 +88,7 @@ namespace strange.extensions.command.impl
 
         void run(Type commandType, object[] args)
         {
-            ICommand cmd;
-            try { cmd = (ICommand)Activator.CreateInstance(commandType); }
-            catch (MissingMethodException e)
-            {
-                throw new InvalidOperationException(CommandExceptionType.BAD_CONSTRUCTOR + ": " + commandType.FullName + " needs a public parameterless constructor.", e);
-            }
+            var cmd = (ICommand)Activator.CreateInstance(commandType);
             cmd.commandBinder = this;
             cmd.data = args;
             m_injectionBinder.injectInto(cmd);
@@ -120,8 +110,6 @@ namespace strange.extensions.command.impl
 
             public ICommandBinding To(Type commandType)
             {
-                if (!typeof(ICommand).IsAssignableFrom(commandType) || commandType.IsAbstract)
-                    throw new ArgumentException(CommandExceptionType.NOT_A_COMMAND + ": " + commandType.FullName + " is not a concrete command.");
                 m_commands.Add(commandType);
                 return this;
             }

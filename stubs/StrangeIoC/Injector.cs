@@ -8,12 +8,6 @@ namespace strange.extensions.injector.api
 {
     public enum InjectionBindingScope { SINGLE_CONTEXT }
 
-    public class InjectionException : Exception
-    {
-        public InjectionException(string message) : base(message) { }
-        public InjectionException(string message, Exception inner) : base(message, inner) { }
-    }
-
     public interface IInjectionBinding
     {
         IInjectionBinding To<T>();
@@ -50,8 +44,6 @@ namespace strange.extensions.injector.impl
 
         public IInjectionBinding To(Type type)
         {
-            if (!key.IsAssignableFrom(type))
-                throw new InjectionException("Cannot bind " + key.FullName + " to " + type.FullName + ": it does not derive from or implement it.");
             if (concrete != type && isSingleton) value = null;
             concrete = type;
             return this;
@@ -61,8 +53,6 @@ namespace strange.extensions.injector.impl
 
         public IInjectionBinding ToValue(object value)
         {
-            if (value != null && !key.IsInstanceOfType(value))
-                throw new InjectionException("Cannot bind " + key.FullName + " to a value of type " + value.GetType().FullName + ".");
             this.value = value;
             valueInjected = false;
             isSingleton = true;
@@ -77,7 +67,6 @@ namespace strange.extensions.injector.impl
     public class InjectionBinder : IInjectionBinder
     {
         readonly Dictionary<Type, InjectionBinding> m_bindings = new Dictionary<Type, InjectionBinding>();
-        readonly HashSet<Type> m_building = new HashSet<Type>();
 
         public IInjectionBinding Bind<T>() { return Bind(typeof(T)); }
 
@@ -93,36 +82,16 @@ namespace strange.extensions.injector.impl
 
         public object GetInstance(Type key)
         {
-            if (key == null) throw new ArgumentNullException(nameof(key));
-            InjectionBinding b;
-            if (!m_bindings.TryGetValue(key, out b))
-                throw new InjectionException("No binding for " + key.FullName + ": bind it with injectionBinder.Bind<" + key.Name + ">() before it is requested or injected.");
+            InjectionBinding b = m_bindings[key];
             if (b.value != null)
             {
                 if (!b.valueInjected) { b.valueInjected = true; injectInto(b.value); }
                 return b.value;
             }
-            Type type = b.concrete ?? key;
-            if (type.IsAbstract || type.IsInterface)
-                throw new InjectionException("The binding for " + key.FullName + " names no concrete type: add .To<SomeClass>() or .ToValue(...).");
-            if (typeof(UnityEngine.Object).IsAssignableFrom(type))
-                throw new InjectionException("Cannot construct " + type.FullName + " (an engine object) with new: bind it with .ToValue(...).");
-            if (!b.isSingleton && !m_building.Add(type))
-                throw new InjectionException("Circular dependency while building " + type.FullName + " (bind one side .ToSingleton()).");
-            try
-            {
-                object obj;
-                try { obj = Activator.CreateInstance(type, true); }
-                catch (MissingMethodException e) { throw new InjectionException(type.FullName + " has no parameterless constructor.", e); }
-                catch (TargetInvocationException e) { throw new InjectionException("The constructor of " + type.FullName + " threw: " + e.InnerException?.Message, e.InnerException ?? e); }
-                if (b.isSingleton) { b.value = obj; b.valueInjected = true; }
-                injectInto(obj);
-                return obj;
-            }
-            finally
-            {
-                if (!b.isSingleton) m_building.Remove(type);
-            }
+            object obj = Activator.CreateInstance(b.concrete ?? key, true);
+            if (b.isSingleton) { b.value = obj; b.valueInjected = true; }
+            injectInto(obj);
+            return obj;
         }
 
         public object injectInto(object target)
@@ -131,13 +100,7 @@ namespace strange.extensions.injector.impl
             foreach (PropertyInfo p in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 if (p.SetMethod == null || !p.SetMethod.IsPublic || !Attribute.IsDefined(p, typeof(Inject), true)) continue;
-                object v;
-                try { v = GetInstance(p.PropertyType); }
-                catch (InjectionException e)
-                {
-                    throw new InjectionException("Cannot inject " + target.GetType().Name + "." + p.Name + ": " + e.Message, e);
-                }
-                p.SetValue(target, v);
+                p.SetValue(target, GetInstance(p.PropertyType));
             }
             return target;
         }

@@ -117,8 +117,6 @@ namespace strange.extensions.mediation.impl
 
             public IMediationBinding To(Type mediatorType)
             {
-                if (!typeof(Mediator).IsAssignableFrom(mediatorType))
-                    throw new ArgumentException(mediatorType.FullName + " is not a Mediator.");
                 mediators.Add(mediatorType);
                 return this;
             }

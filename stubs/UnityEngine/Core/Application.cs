@@ -6,7 +6,7 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static string version => "1.0";
         public static string identifier { get; set; } = "com.example.game";
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform { get; } = RuntimePlatform.LinuxPlayer;
 
         /// <summary>Host: set by Quit.</summary>
         public static bool QuitRequested { get; set; }

@@ -79,7 +79,6 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears all engine state, so tests do not affect each other.</summary>
         public static void Reset()
         {
-            Physics2D.Clear();
             foreach (GameObject go in s_objects.ToArray())
                 if (go.m_transform.m_parent == null) DestroyNow(go);
             s_objects.Clear();

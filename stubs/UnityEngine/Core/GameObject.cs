@@ -56,7 +56,7 @@ namespace UnityEngine
             if (type == typeof(Transform)) return m_transform;
             if (type == typeof(RectTransform)) return MakeRect();
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
+                if (req.m_type != null && GetComponent(req.m_type) == null) AddComponent(req.m_type);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
             m_components.Add(c);

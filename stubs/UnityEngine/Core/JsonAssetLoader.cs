@@ -16,7 +16,7 @@ namespace UnityEngine
     internal static class JsonAssetLoader
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        static readonly string[] ArtTypes = { "Sprite", "AudioClip", "Material", "Texture", "AnimationClip", "RuntimeAnimatorController" };
+        static readonly string[] ArtTypes = { "Sprite", "AudioClip", "Material", "AnimationClip", "RuntimeAnimatorController" };
         static readonly JsonDocumentOptions Options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
         static readonly Dictionary<string, Object> s_assets = new Dictionary<string, Object>();
         static readonly Dictionary<string, Object> s_placeholders = new Dictionary<string, Object>();

@@ -8,15 +8,8 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        sealed class Store
-        {
-            public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
-        }
-
         static string s_filePath;
-        static Store s_store;
+        static Dictionary<string, string> s_store;
 
         /// <summary>Host-settable. Default: env PLAYERPREFS_FILE, else &lt;LocalApplicationData or temp&gt;/GameStandIn/playerprefs.json.
         /// Setting it reloads from the new file.</summary>
@@ -35,38 +28,31 @@ namespace UnityEngine
             return Path.Combine(dir, "GameStandIn", "playerprefs.json");
         }
 
-        static Store Data
+        static Dictionary<string, string> Data
         {
             get
             {
                 if (s_store != null) return s_store;
-                s_store = new Store();
+                s_store = new Dictionary<string, string>();
                 try
                 {
-                    if (File.Exists(FilePath)) s_store = JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)) ?? new Store();
+                    if (File.Exists(FilePath)) s_store = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? s_store;
                 }
                 catch (Exception e) { Debug.LogWarning("PlayerPrefs: could not read " + FilePath + ": " + e.Message); }
                 return s_store;
             }
         }
 
-        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-        public static string GetString(string key, string defaultValue = "") => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
+        public static bool HasKey(string key) => Data.ContainsKey(key);
+        public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out string v) ? v : defaultValue;
 
-        public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; Save(); }
+        public static void SetString(string key, string value) { Data[key] = value; Save(); }
 
         public static void Save()
         {
             string dir = Path.GetDirectoryName(Path.GetFullPath(FilePath));
             Directory.CreateDirectory(dir);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
-        }
-
-        static void Remove(string key)
-        {
-            Data.ints.Remove(key);
-            Data.floats.Remove(key);
-            Data.strings.Remove(key);
         }
     }
 }

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     /// <summary>Loads &lt;EngineHost.ResourcesRoot&gt;/Assets/Game/Resources/&lt;path&gt;.json. Prefabs come back as
     /// templates (Instantiate them); ScriptableObjects are loaded once and shared. Missing file: null, except
-    /// art types (Sprite, AudioClip, Material, Texture, AnimationClip, RuntimeAnimatorController), which get a
+    /// art types (Sprite, AudioClip, Material, AnimationClip, RuntimeAnimatorController), which get a
     /// blank placeholder named by the path. TextAsset reads &lt;path&gt;.txt or &lt;path&gt;.json raw.</summary>
     public static class Resources
     {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine, UnityEngine.Audio): art assets (Sprite, Texture, Shader, Material, clips, mixer group). Not the engine; just enough for the scripts.
+// Stand-in for the Unity engine (UnityEngine, UnityEngine.Audio): art assets (Sprite, Material, clips, mixer group). Not the engine; just enough for the scripts.
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -132,11 +132,11 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        Android = 11, LinuxPlayer = 13
+        Android, LinuxPlayer
     }
 
     public enum KeyCode
     {
-        Escape = 27, F3 = 284
+        Escape, F3
     }
 }

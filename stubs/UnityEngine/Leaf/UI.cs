@@ -1,18 +1,9 @@
-// Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.CanvasGroup): graphics and controls as plain state plus events. Not the engine; just enough for the scripts.
+// Stand-in for the Unity engine's UI (UnityEngine.UI): graphics and controls as plain state plus events. Not the engine; just enough for the scripts.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-
-namespace UnityEngine
-{
-    public class CanvasGroup : Behaviour
-    {
-        public bool interactable = true;
-        public bool ignoreParentGroups;
-    }
-}
 
 namespace UnityEngine.UI
 {
@@ -64,20 +55,6 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public SpriteState spriteState;
-
-        /// <summary>interactable, and no CanvasGroup above (up to one that ignores its parents) forbids it.</summary>
-        public virtual bool IsInteractable()
-        {
-            if (!interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                CanvasGroup g = t.GetComponent<CanvasGroup>();
-                if (g == null || !g.enabled) continue;
-                if (!g.interactable) return false;
-                if (g.ignoreParentGroups) break;
-            }
-            return true;
-        }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -88,21 +65,19 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled && IsInteractable()) onClick.Invoke();
+            if (isActiveAndEnabled && interactable) onClick.Invoke();
         }
     }
 
     /// <summary>
     /// isOn fires onValueChanged only when it changes. With a group, turning one on first turns the group's others off.
-    /// A click flips it, except that an on toggle in a group without allowSwitchOff stays on.
+    /// A click flips it, except that an on toggle in a group stays on.
     /// </summary>
     public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
-        /// <summary>The checkmark; shown (enabled) while on.</summary>
-        public Graphic graphic;
         public bool m_isOn;
         public ToggleGroup m_group;
 
@@ -127,7 +102,6 @@ namespace UnityEngine.UI
             if (m_isOn == value) return;
             m_isOn = value;
             if (value && m_group != null) m_group.NotifyToggleOn(this);
-            if (graphic != null) graphic.enabled = value;
             onValueChanged.Invoke(value);
         }
 
@@ -138,8 +112,8 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (!isActiveAndEnabled || !IsInteractable()) return;
-            if (m_isOn && m_group != null && !m_group.allowSwitchOff) return;
+            if (!isActiveAndEnabled || !interactable) return;
+            if (m_isOn && m_group != null) return;
             isOn = !m_isOn;
         }
     }
@@ -148,8 +122,6 @@ namespace UnityEngine.UI
     {
         // Kept outside the component so a copy of the group (Instantiate) starts with its own, empty list.
         static readonly ConditionalWeakTable<ToggleGroup, List<Toggle>> s_toggles = new ConditionalWeakTable<ToggleGroup, List<Toggle>>();
-
-        public bool allowSwitchOff;
 
         List<Toggle> Toggles
         {
@@ -184,24 +156,6 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-
-        public float minValue;
-        public float maxValue = 1f;
-        public bool wholeNumbers;
-        public float m_value;
-        public SliderEvent onValueChanged = new SliderEvent();
-
-        /// <summary>Clamped to [minValue, maxValue] (rounded with wholeNumbers); fires onValueChanged when it changes.</summary>
-        public float value { get => m_value; set => Set(value); }
-
-        void Set(float v)
-        {
-            v = Mathf.Clamp(v, Mathf.Min(minValue, maxValue), Mathf.Max(minValue, maxValue));
-            if (wholeNumbers) v = Mathf.Round(v);
-            if (m_value == v) return;
-            m_value = v;
-            onValueChanged.Invoke(v);
-        }
+        public float value;
     }
 }

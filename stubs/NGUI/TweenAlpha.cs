@@ -1,3 +1,4 @@
+// Stand-in for NGUI's tween module (TweenAlpha): tweens the alpha of sprites and text meshes. Not the library.
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,4 @@
+// Stand-in for NGUI's tween module (TweenPosition): tweens the local position. Not the library.
 using UnityEngine;
 
 /// <summary>

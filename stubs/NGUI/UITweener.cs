@@ -1,16 +1,16 @@
+// Stand-in for NGUI's tween module (UITweener): the base the game's tweens derive from, written from its callers. Not the library.
 using UnityEngine;
 
 /// <summary>
 /// Base of the tween components. A tween moves its factor from 0 to 1 over duration seconds on the
 /// engine's frames and hands each step to OnUpdate. Once lands on 1, disables itself and calls
-/// onFinished; Loop starts again at 0; PingPong goes back and forth until the component is removed.
+/// onFinished; PingPong goes back and forth until the component is removed.
 /// </summary>
 public abstract class UITweener : MonoBehaviour
 {
 	public enum Style
 	{
 		Once,
-		Loop,
 		PingPong,
 	}
 
@@ -22,7 +22,7 @@ public abstract class UITweener : MonoBehaviour
 	/// </summary>
 	public System.Action onFinished;
 
-	// Position in the run: 0..1 for Once and Loop, 0..2 for PingPong (the way back is 1..2).
+	// Position in the run: 0..1 for Once, 0..2 for PingPong (the way back is 1..2).
 	private float m_phase;
 
 	/// <summary>
@@ -45,11 +45,6 @@ public abstract class UITweener : MonoBehaviour
 			// Disabled before the callback, so that a callback starting this tween again keeps it running.
 			enabled = false;
 			if (onFinished != null) onFinished();
-		}
-		else if (style == Style.Loop)
-		{
-			m_phase = (m_phase + step) % 1f;
-			Sample(m_phase, false);
 		}
 		else
 		{

@@ -1,3 +1,4 @@
+// Stand-in for NGUI's tween module (TweenScale): tweens the local scale. Not the library.
 using UnityEngine;
 
 /// <summary>
