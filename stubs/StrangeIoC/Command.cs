@@ -7,7 +7,7 @@ using strange.extensions.signal.api;
 
 namespace strange.extensions.command.api
 {
-    public enum CommandExceptionType { EXECUTE_OVERRIDE, BAD_CONSTRUCTOR, NOT_A_SIGNAL, NOT_A_COMMAND }
+    public enum CommandExceptionType { }
 
     public interface ICommand
     {
