@@ -59,8 +59,8 @@ public class AudioService : IAudioService, IBaseService
         {
             m_musicNextSource.clip = clip;
             m_musicNextSource.time = 0;
-            m_musicCurSource.volume = volume;
-            m_musicCurSource.pitch = 1;
+            m_musicNextSource.volume = volume;
+            m_musicNextSource.pitch = 1;
             m_musicNextSource.loop = loop;
             m_musicNextSource.Play();
             fadeToNextMusic();
@@ -103,6 +103,8 @@ public class AudioService : IAudioService, IBaseService
         float fadeOutTime = 0.8f;
         float fadeTime = 1.5f;
         float time = 0;
+        // The next track fades in up to the volume it was asked for.
+        float nextVolume = m_musicNextSource.volume;
         while(time < fadeTime)
         {
             if(time <= fadeOutTime)
@@ -115,7 +117,7 @@ public class AudioService : IAudioService, IBaseService
             }
             if(time >= fadeTime - fadeInTime)
             {
-                m_musicNextSource.volume = (time - (fadeTime - fadeInTime)) / fadeInTime;
+                m_musicNextSource.volume = (time - (fadeTime - fadeInTime)) / fadeInTime * nextVolume;
             }
             else
             {

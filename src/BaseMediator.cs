@@ -56,6 +56,17 @@ public class BaseMediator : Mediator {
             m_ui.SetButtonClkHook(onButtonClk);
         }
     }
+
+    /// <summary>
+    /// The view is gone, so the context's signals let go of this mediator.
+    /// </summary>
+    public override void OnRemove() {
+        base.OnRemove();
+        m_signalUISwitch.RemoveListener(onUISwitch);
+        m_signalSwitchSceneDone.RemoveListener(onSceneSwitchDone);
+        m_signalPopupUI.RemoveListener(onPopupUI);
+        m_signalGetWidget.RemoveListener(onGetWidget);
+    }
     void Update() {
         onUpdate();
         m_timer += Time.deltaTime;

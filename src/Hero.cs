@@ -31,6 +31,7 @@ public class Hero : MoveObject
 	private int m_destY;
 	
 	private bool m_inProtecting;
+	private int m_protectingCount;
 	private bool m_inHole;
 	private bool m_inFastMoving;
 
@@ -480,8 +481,9 @@ public class Hero : MoveObject
 
 	private void frozen()
 	{
-		// Freezing again while frozen does not extend the 3 seconds.
-		if (STATUS == eHeroStatus.frozen) 
+		// Freezing again while frozen does not extend the 3 seconds; a dropping or dying hero is
+		// not frozen.
+		if (STATUS == eHeroStatus.frozen || STATUS == eHeroStatus.droping || STATUS == eHeroStatus.dying || STATUS == eHeroStatus.death) 
 		{
 			return;
 		}
@@ -494,12 +496,16 @@ public class Hero : MoveObject
 	IEnumerator frozing()
 	{
 		yield return new WaitForSeconds(3.0f);
-		STATUS = eHeroStatus.free;
+		if (STATUS == eHeroStatus.frozen)
+		{
+			STATUS = eHeroStatus.free;
+		}
 	}
 
 	IEnumerator protecting(float delayTime, float protectingTime, bool invincible)
 	{
 		m_inProtecting = true;
+		m_protectingCount++;
 
 		if (invincible) 
 		{
@@ -524,6 +530,12 @@ public class Hero : MoveObject
 			yield return new WaitForSeconds(protectingTime);
 			Destroy (ta);
 			m_sprite.color = Color.white;
+		}
+
+		// Protection ends with the last of the protections that overlap.
+		if (--m_protectingCount > 0)
+		{
+			yield break;
 		}
 
 		m_inProtecting = false;

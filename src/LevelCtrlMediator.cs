@@ -9,6 +9,7 @@ using UnityEngine;
 public class LevelCtrlMediator:BaseMediator
 {
     bool m_running;
+    bool m_runningBeforePause;
     int m_restSecond;
     float m_timer;
     int m_tombPos;
@@ -211,14 +212,19 @@ public class LevelCtrlMediator:BaseMediator
         if(pause)
         {
             // Pausing freezes Time.deltaTime and stops the update loop; resuming restores normal
-            // speed.
+            // speed and the loop only if it ran before the pause. A pause while paused (the exit
+            // panel's back reopens the pause panel) keeps what the first pause saw.
+            if (Time.timeScale > 0)
+            {
+                m_runningBeforePause = m_running;
+            }
             Time.timeScale = 0;
             m_running = false;
         }
         else
         {
             Time.timeScale = 1.0f;
-            m_running = true;
+            m_running = m_runningBeforePause;
         }
     }
 

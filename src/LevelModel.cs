@@ -133,12 +133,12 @@ public class LevelModel : ILevelModel
     }
 
     /// <summary>
-    /// Bonus by 100-unit bands: distance 250 → index 2 → 80. Distance 1300 or more, or below 0,
-    /// overruns the 13-entry table.
+    /// Bonus by 100-unit bands: distance 250 → index 2 → 80. Distance 1300 or more gets the last
+    /// band's bonus, and below 0 the first's.
     /// </summary>
     public int GetTombBonus(int distance)
     {
-        int tombIndex = distance / 100;
+        int tombIndex = Mathf.Clamp(distance / 100, 0, 12);
         return new int[13] { 5, 20, 80, 150, 300, 600, 1200, 2400, 3600, 4800, 6000, 9000, 10000 }[tombIndex];
     }
 }

@@ -157,8 +157,8 @@ public class MapBlockInst : BaseMapObject
 
     /// <summary>
     /// Fills three rows below and three rows above the playable 0..10 band. These objects are not
-    /// added to m_staticObjects, so they are never updated, hit-tested or cleaned through the
-    /// dictionary.
+    /// added to m_staticObjects, so they are never updated or hit-tested; m_goList holds them, so
+    /// Clean returns them to the pool.
     /// </summary>
     private void setFilledItems(List<string> mockups)
     {
@@ -214,6 +214,10 @@ public class MapBlockInst : BaseMapObject
             // Keys are block-local "x_y". Dictionary.Add throws if two objects land on the same
             // cell.
             m_staticObjects.Add(x + "_" + y, staticObj);
+        }
+        else
+        {
+            m_goList.Add(go);
         }
     }
     #endregion

@@ -44,11 +44,15 @@ public class MapCamera : MonoBehaviour
             transform.localPosition = m_curCamPosition + m_cameraOffset;
         }
 
-		// One queued offset is used per frame. After the queue empties, the last offset stays
-		// applied.
+		// One queued offset is used per frame. After the queue empties, the offset goes back to
+		// zero.
 		if (m_shockQueue.Count > 0)
 		{
 			m_cameraOffset = m_shockQueue.Dequeue();
+		}
+		else
+		{
+			m_cameraOffset = Vector2.zero;
 		}
     }
 
@@ -130,15 +134,17 @@ public class MapCamera : MonoBehaviour
 
 		yield return new WaitForSeconds(0.3f);
 
-		// This tween is replaced by the one below on the same object, depending on
-		// TweenPosition.Begin reusing the component.
+		// The pan toward the boss runs its 0.3 s before the tween below replaces it on the same
+		// object (TweenPosition.Begin reuses the component).
 		TweenPosition.Begin(gameObject, 0.3f, bossPos.position + new Vector3(-1000, Y_OFFSET));
+
+		yield return new WaitForSeconds(0.3f);
 
 		var tween3 = TweenPosition.Begin(gameObject, 0.5f, heroPos.localPosition + new Vector3(0, Y_OFFSET));
 		tween3.from = heroPos.localPosition + new Vector3(1800, Y_OFFSET);
 
 		yield return new WaitForSeconds(0.5f);
-        // Dispatched about 0.8 seconds after start: 0.3 s plus 0.5 s.
+        // Dispatched about 1.1 seconds after start: 0.3 s, 0.3 s and 0.5 s.
         m_signalCameraStatusChange.Dispatch(eCameraStatus.Approching);
     }
 

@@ -35,6 +35,11 @@ public class MapItemModel : IMapItemModel, IBaseModel
     public bool IsLevelCollectDone(string levelName)
     {
         var items = GetMapItemsByLevel(levelName);
+        // A level with no items has nothing left to collect.
+        if (items == null)
+        {
+            return true;
+        }
         foreach(var item in items)
         {
             if(!IsItemUnlock(item.id))

@@ -99,7 +99,7 @@ public class UICollectMediator : BaseMediator
 		}
 		else
 		{
-			// Slots past the list's count keep whatever state the previous page left them in.
+			// Slots past the list's count show a lock and no icon, as with no list.
 			for (int i = 0; i < mapItemsInfo.Count; i++)
 			{
 				m_ui.GetWidget("itemIcon" + (1 + i)).SetEnable(true);
@@ -117,6 +117,11 @@ public class UICollectMediator : BaseMediator
 					image.color = Color.black;
 					m_ui.GetWidget("lock" + (1 + i)).SetEnable(true);
 				}
+			}
+			for (int i = mapItemsInfo.Count; i < 18; i++)
+			{
+				m_ui.GetWidget("itemIcon" + (1 + i)).SetEnable(false);
+				m_ui.GetWidget("lock" + (1 + i)).SetEnable(true);
 			}
 		}
 

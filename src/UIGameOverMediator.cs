@@ -54,9 +54,6 @@ public class UIGameOverMediator : BaseMediator
             m_ui.GetWidget("btn1up").SetEnable(false);
         }
 
-		// This unconditional call disables the revive button regardless of the check above.
-		m_ui.SetEnable("btn1up", false);
-
 		m_serviceAudio.PlayMusic("Sound/Bgm/GameOver", false, 0.6f);
     }
 

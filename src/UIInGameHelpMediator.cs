@@ -36,9 +36,12 @@ public class UIInGameHelpMediator : BaseMediator
 		TweenPosition.Begin(m_ui.GetWidget<Transform>("content").gameObject, 0.1f, Vector3.zero);
 
 		m_signalPauseResume.Dispatch(true, false);
-		// The index resets but the image is not set here, so the last shown page stays until the
-		// player pages.
+		// Each opening starts again from the first page.
 		m_curIndex = 0;
+		if (m_modelGameCtx.LEVEL_INFO.m_inGameHelp.Count > 0)
+		{
+			m_ui.GetWidget<Image>("imgHelp").sprite = m_modelGameCtx.LEVEL_INFO.m_inGameHelp[m_curIndex];
+		}
 	}
 
 	void onClose()

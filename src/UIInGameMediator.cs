@@ -273,6 +273,7 @@ public class UIInGameMediator : BaseMediator
         open();
 
         // Revive clears any cooldown still running so the skill is usable at once.
+        m_ui.SetImageFillAmount("maskSkillCooldown", 0f);
         m_ui.SetButtonEnable("btnSkill", true);
         m_skillCooldownTimer = 0;
         m_ui.SetEventEnable(true);

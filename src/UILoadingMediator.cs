@@ -52,7 +52,8 @@ public class UILoadingMediator : BaseMediator
     private void onShowLoading(bool show, bool instant,Action callback)
     {
         // Only the latest callback is kept; a second request before the fade ends replaces the
-        // first.
+        // first, and its fade stops.
+        StopAllCoroutines();
         m_callback = callback;
         if (show)
         {
@@ -85,6 +86,10 @@ public class UILoadingMediator : BaseMediator
         setLightParam(0f, 0f);
 
         gameObject.SetActive(true);
+        if (m_callback != null)
+        {
+            m_callback();
+        }
     }
 
     private void setHide()
@@ -92,6 +97,10 @@ public class UILoadingMediator : BaseMediator
         m_ui.GetWidget("WaittingLogo").SetEnable(false);
         setLightParam(0f, 1f);
 
+        if (m_callback != null)
+        {
+            m_callback();
+        }
         gameObject.SetActive(false);
     }
     
@@ -131,6 +140,7 @@ public class UILoadingMediator : BaseMediator
 
     private void hideLoading()
     {
+        gameObject.SetActive(true);
         m_ui.GetWidget("WaittingLogo").SetEnable(false);
         setLightParam(0f, 0f);
         StartCoroutine(hidingLoading());

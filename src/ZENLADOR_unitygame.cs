@@ -373,7 +373,7 @@ public class ItemMapTile : MonoBehaviour
 			m_txtDesc.text = prefab.name;
 		}
 		m_labelDelete.SetActive(false);
-		m_iconItem.SetActive(true);
+		m_iconItem.SetActive(spriteRenderer != null);
 	}
 
 	public void onClick()

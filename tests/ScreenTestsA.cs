@@ -65,6 +65,22 @@ public class ScreenTestsA
         Assert.Equal("Title False 1 True", done);
         Frames(1);
         Assert.False(loading.activeSelf);
+
+        // Instant requests call back at once; a hide asked for while the cover still fades in
+        // stops that fade and calls back once.
+        int showed = 0, hid = 0;
+        Get<ShowLoadingSignal>().Dispatch(true, true, () => showed++);
+        Get<ShowLoadingSignal>().Dispatch(false, true, () => hid++);
+        Assert.Equal((1, 1, false), (showed, hid, loading.activeSelf));
+        Get<ShowLoadingSignal>().Dispatch(true, false, () => showed++);
+        Frames(5);
+        Get<ShowLoadingSignal>().Dispatch(false, false, () => hid++);
+        Frames(60);
+        Assert.Equal((1, 2, false), (showed, hid, loading.activeSelf));
+
+        // A panel the scene destroys is let go: later switches do not reach its mediator.
+        UnityEngine.Object.Destroy(ttl);
+        SwitchScene(eScene.Tavern);
     }
 
     [Fact]

@@ -131,6 +131,9 @@ namespace strange.extensions.context.impl
         public override void RemoveView(object view)
         {
             m_early.Remove(view);
+            var mb = view as MonoBehaviour;
+            if (mb != null)
+                foreach (var m in mb.GetComponents<Mediator>()) m.OnRemove();
         }
     }
 }

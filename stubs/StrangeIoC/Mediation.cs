@@ -77,6 +77,8 @@ namespace strange.extensions.mediation.impl
         /// <summary>Called after injection, before OnRegister.</summary>
         public virtual void PreRegister() { }
         public virtual void OnRegister() { }
+        /// <summary>Called when its view is destroyed.</summary>
+        public virtual void OnRemove() { }
     }
 
     public class MediationBinder : IMediationBinder

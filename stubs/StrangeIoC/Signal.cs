@@ -39,6 +39,8 @@ namespace strange.extensions.signal.impl
             if (listener != null && !m_listeners.Contains(listener)) m_listeners.Add(listener);
         }
 
+        public void RemoveListener(TDelegate listener) { m_listeners.Remove(listener); }
+
         protected void Fire(Action<TDelegate> call, object[] args)
         {
             var listeners = m_listeners.ToArray();

@@ -8,7 +8,8 @@ namespace UnityEngine
     {
         [NonSerialized] internal GameObject m_gameObject;
 
-        public GameObject gameObject => m_gameObject;
+        /// <summary>Throws once the component is destroyed, as the engine does.</summary>
+        public GameObject gameObject => m_destroyed ? throw new MissingReferenceException("The " + GetType().Name + " has been destroyed but is still accessed.") : m_gameObject;
         public Transform transform => m_gameObject?.m_transform;
         internal override string GetName() => m_gameObject != null ? m_gameObject.name : base.GetName();
         internal override void SetName(string value) { if (m_gameObject != null) m_gameObject.name = value; else base.SetName(value); }
@@ -16,6 +17,11 @@ namespace UnityEngine
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Behaviour : Component
@@ -36,5 +42,6 @@ namespace UnityEngine
 
         /// <summary>Runs the routine at once up to its first yield; null (and a log line) when the object is inactive.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) => CoroutineRunner.Start(this, routine);
+        public void StopAllCoroutines() => CoroutineRunner.StopAll(this);
     }
 }
