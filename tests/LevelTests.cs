@@ -116,9 +116,11 @@ public class LevelTests
         var status = new List<eCameraStatus>();
         TestGame.Get<CameraStatusChangeSignal>().AddListener(s => status.Add(s));
         var pics = new List<string>();
+        var camX = new List<float>();
         EventSystem.PointerDown(TestGame.Find(m_hud, "btnRight"));
         until(() =>
         {
+            camX.Add(ctx.MAP_CAMERA.transform.localPosition.x);
             foreach (var pic in new[] { "Pic3", "Pic2", "Pic1", "PicGo" })
                 if (shown(m_start, pic) && !pics.Contains(pic))
                 {
@@ -128,6 +130,7 @@ public class LevelTests
             return m_started;
         });
         Assert.Equal(new[] { "Pic3", "Pic2", "Pic1", "PicGo" }, pics);
+        Assert.Contains(camX, x => x < boss.transform.position.x - 800 && x > boss.transform.position.x - 1200);
         Assert.False(m_start.activeSelf);
         Assert.True(m_hud.activeSelf);
         run(1);
@@ -206,6 +209,8 @@ public class LevelTests
         walk("btnLeft", 19, 0);
         Assert.Equal(start, block(0));
         Assert.True(((BaseMonsterBox)ctx.MAP.GetStaticObject(6, 3)).m_boxSprite.enabled);
+        Assert.All(ctx.MAP.GetComponentsInChildren<MapBlockInst>(), b =>
+            Assert.Equal(60, b.GetComponentsInChildren<StaticObject>().Count(s => s.transform.localPosition.y < 0 || s.transform.localPosition.y > 1400)));
     }
 
     [Fact]
@@ -242,6 +247,21 @@ public class LevelTests
         run(1);
         walk("btnLeft", 8, 5);
         Assert.Equal(3, hero.HP);
+        walk("btnRight", 9, 5);
+        until(() => find<MedusaLight>() != null);
+        run(1.3f);
+        hero.UpdateHP(-3);
+        var dying = new List<eHeroStatus>();
+        until(() => { dying.Add(hero.STATUS); return hero.STATUS == eHeroStatus.death; }, 2);
+        Assert.DoesNotContain(eHeroStatus.frozen, dying);
+
+        boot("Level02", calm: true);
+        play("Level02");
+        walk("btnRight", 9, 5);
+        until(() => hero.STATUS == eHeroStatus.frozen);
+        hero.UpdateHP(-3);
+        run(3.5f);
+        Assert.Equal(eHeroStatus.death, hero.STATUS);
     }
 
     [Fact]
@@ -274,6 +294,7 @@ public class LevelTests
         walk("btnLeft", 9, row);
         walk("btnRight", 10, row);
         Assert.Equal(16, ctx.LEVEL_INCOME);
+        Assert.Equal((5, 10000, true), (levels.GetTombBonus(-1), levels.GetTombBonus(1300), TestGame.Get<IMapItemModel>().IsLevelCollectDone("Level03")));
     }
 
     [Fact]
@@ -328,6 +349,11 @@ public class LevelTests
         Assert.Equal((40, 50, true, 40, 0), (ctx.LEVEL_DISTANCE, gold, ctx.LAST_NEW_RECORD, levels.GetMaxDistance("Level01"), levels.GetTombPosition("Level01")));
         Assert.Equal(("40m", "+40", "10"), (text(m_over, "txtDistance"), text(m_over, "txtIncome"), text(m_over, "txtGold")));
         Assert.False(shown(m_over, "itemCollect1"));
+        // Pausing after the end does not start the run again.
+        TestGame.Click(m_hud, "btnPause");
+        TestGame.Click(m_pause, "btnBack");
+        hold("btnLeft", null, 1);
+        Assert.Equal(54, hero.X);
     }
 
     [Fact]
@@ -382,6 +408,13 @@ public class LevelTests
         Assert.Equal(("3m", "+3"), (text(m_over, "txtDistance"), text(m_over, "txtIncome")));
         Assert.Equal(TestGame.Get<IMapItemModel>().GetMapItemById(item).icon, TestGame.Find(m_over, "itemCollect1").GetComponent<Image>().sprite);
         Assert.False(shown(m_over, "itemCollect2"));
+
+        // One revive a run, through the ad.
+        TestGame.Click(m_over, "btn1up");
+        Assert.Equal((false, eHeroStatus.free, 1, true), (m_over.activeSelf, hero.STATUS, hero.HP, ctx.REVIVED));
+        hero.UpdateHP(-1);
+        until(() => m_over.activeSelf);
+        Assert.False(shown(m_over, "btn1up"));
     }
 
     [Fact]
@@ -398,8 +431,12 @@ public class LevelTests
             TestGame.Click(m_help, button);
             Assert.Same(info.m_inGameHelp[index], page());
         }
+        TestGame.Click(m_help, "btnRight");
         TestGame.Click(m_help, "btnClose");
         Assert.Equal((false, 1f), (shown(m_help, "Mask"), Time.timeScale));
+        TestGame.Get<PopupUISignal>().Dispatch(eUI.InGameHelp, null);
+        Assert.Same(info.m_inGameHelp[0], page());
+        TestGame.Click(m_help, "btnClose");
 
         walk("btnRight", 11, 8);
         TestGame.Click(m_hud, "btnPause");
@@ -414,8 +451,13 @@ public class LevelTests
         TestGame.Click(m_pause, "btnHome");
         Assert.Equal((false, true), (m_pause.activeSelf, m_exit.activeSelf));
         Assert.Equal(("3m", "+3", "10"), (text(m_exit, "txtDistance"), text(m_exit, "txtIncome"), text(m_exit, "txtGold")));
+        TestGame.Click(m_exit, "btnBack");
+        TestGame.Click(m_pause, "btnBack");
+        walk("btnRight", 13, 8);
+        TestGame.Click(m_hud, "btnPause");
+        TestGame.Click(m_pause, "btnHome");
         TestGame.Click(m_exit, "btnExit");
         until(() => ctx.CURRENT_SCENE == eScene.Tavern && !ctx.IN_LOADING);
-        Assert.Equal((13, 0, 1f, false), (gold, levels.GetTombPosition("Level01"), Time.timeScale, m_over.activeSelf));
+        Assert.Equal((14, 0, 1f, false), (gold, levels.GetTombPosition("Level01"), Time.timeScale, m_over.activeSelf));
     }
 }

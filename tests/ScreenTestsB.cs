@@ -97,6 +97,7 @@ public class ScreenTestsB
         levels.SetMaxDistance("Level01", full);
         levels.SetMaxDistance("Level02", 15);
         TestGame.Get<IMapItemModel>().UnlockItem("item02");
+        TestGame.Get<IMapItemModel>().GetMapItemsByLevel("Level02").RemoveAt(2);
         TestGame.SwitchScene(eScene.Tavern);
 
         popup(eUI.Achievement);
@@ -107,13 +108,13 @@ public class ScreenTestsB
 
         popup(eUI.Collect);
         System.Func<string> page = () => text(book, "txtPage") + " title" + Enumerable.Range(0, 6).Single(i => shown(book, "title" + i))
-            + string.Concat(Enumerable.Range(1, 3).Select(i => ui<Image>(book, "itemIcon" + i).color == Color.black && shown(book, "lock" + i) ? " L" : " U"));
+            + string.Concat(Enumerable.Range(1, 3).Select(i => !shown(book, "itemIcon" + i) ? " -" : ui<Image>(book, "itemIcon" + i).color == Color.black && shown(book, "lock" + i) ? " L" : " U"));
         Assert.Equal("1/6 title0 L U L", page());
         TestGame.Click(book, "btnLeft");
         Assert.StartsWith("6/6 title5", page());
         TestGame.Click(book, "btnRight");
         TestGame.Click(book, "btnRight");
-        Assert.Equal("2/6 title1 L L L", page());
+        Assert.Equal("2/6 title1 L L -", page());
 
         popup(eUI.Credits);
         Assert.Equal("v 1.0", text(credits, "txtVersion"));
