@@ -55,6 +55,14 @@ public class GameCtrlMediator:BaseMediator
         m_signalStartup.Dispatch();
     }
 
+    public override void OnRemove()
+    {
+        base.OnRemove();
+        m_signalSystemStatus.RemoveListener(onSystemStatusChanged);
+        m_signalDelayCall.RemoveListener(onDelayCall);
+        m_signalReturn.RemoveListener(onReturn);
+    }
+
     /// <summary>
     /// Due actions are gathered first and run afterwards, so callbacks may queue new delays without
     /// changing the list being walked.

@@ -106,6 +106,21 @@ public class LevelCtrlMediator:BaseMediator
         m_signalReviveHero.AddListener(onReviveHero);
     }
 
+    public override void OnRemove ()
+    {
+        base.OnRemove ();
+        m_signalStartLevel.RemoveListener(onStartLevel);
+        m_signalControlHero.RemoveListener(onControlHero);
+        m_signalTraggerTrap.RemoveListener(onTriggerTrap);
+        m_signalQueryHeroInfo.RemoveListener(onQueryHeroInfo);
+        m_signalOpenBox.RemoveListener(onOpenBox);
+        m_signalPauseResume.RemoveListener(onPauseResume);
+        m_signalCameraShock.RemoveListener(onShockCamera);
+        m_signalGameOver.RemoveListener(onGameOver);
+        m_signalFetchTombBonus.RemoveListener(onFetchTombBonus);
+        m_signalReviveHero.RemoveListener(onReviveHero);
+    }
+
     protected override void onEnterScene()
     {
         LevelInfo levelInfo = m_modelGameCtx.LEVEL_INFO;

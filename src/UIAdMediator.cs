@@ -25,6 +25,12 @@ public class UIAdMediator:BaseMediator
         m_signalAdRewardRefresh.AddListener(onRewardStatusRefresh);
     }
 
+    public override void OnRemove ()
+    {
+        base.OnRemove ();
+        m_signalAdRewardRefresh.RemoveListener(onRewardStatusRefresh);
+    }
+
     protected override void onEnterScene()
     {
         // The panel waits 300 below centre and slides up to zero on popup.

@@ -19,6 +19,12 @@ public class UIGameStartMediator : BaseMediator
 		m_signalCameraStatusChange.AddListener(onCameraStatusChange);
     }
 
+    public override void OnRemove()
+    {
+		base.OnRemove();
+		m_signalCameraStatusChange.RemoveListener(onCameraStatusChange);
+    }
+
     protected override void onEnterScene()
     {
         gameObject.SetActive(false);

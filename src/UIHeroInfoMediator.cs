@@ -47,6 +47,12 @@ public class UIHeroInfoMediator : BaseMediator
         });
     }
 
+    public override void OnRemove()
+    {
+		base.OnRemove();
+		m_signalHeroHired.RemoveListener(onHeroHired);
+    }
+
     protected override void onEnterScene()
     {
         m_ui.GetWidget<RectTransform>("Content").localPosition = new Vector2(0, -300);

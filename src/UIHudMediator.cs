@@ -43,6 +43,12 @@ public class UIHudMediator : BaseMediator
 		m_signalGoldRefresh.AddListener(onGoldRefresh);
 	}
 
+	public override void OnRemove()
+	{
+		base.OnRemove();
+		m_signalGoldRefresh.RemoveListener(onGoldRefresh);
+	}
+
 
     protected override void onEnterScene()
     {

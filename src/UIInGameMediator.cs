@@ -120,6 +120,19 @@ public class UIInGameMediator : BaseMediator
         m_signalReviveHero.AddListener(onHeroRevive);
     }
 
+    public override void OnRemove()
+    {
+        base.OnRemove();
+        m_signalHeroStatusChange.RemoveListener(onHeroStatusChange);
+        m_signalDistanceRefresh.RemoveListener(onDistanceRefreshed);
+        m_signalHeroInfoChange.RemoveListener(onHeroInfoChange);
+        m_signalLevelGoldRefresh.RemoveListener(onGoldRefreshed);
+        m_signalBossStatusChange.RemoveListener(onBossStatusChanged);
+        m_signalPauseResume.RemoveListener(onGamePauseResume);
+        m_signalGameOver.RemoveListener(onGameOver);
+        m_signalReviveHero.RemoveListener(onHeroRevive);
+    }
+
     protected override void onEnterScene()
     {
         gameObject.SetActive(true);

@@ -45,6 +45,12 @@ public class UILoadingMediator : BaseMediator
         m_signalShowLoading.AddListener(onShowLoading);
     }
 
+    public override void OnRemove()
+    {
+        base.OnRemove();
+        m_signalShowLoading.RemoveListener(onShowLoading);
+    }
+
     // ====================================================================
     //                            Private Methods
     // ====================================================================

@@ -22,6 +22,12 @@ public class UIMapMediator : BaseMediator
         m_signalNewLevelUnlock.AddListener(onNewLevelUnlocked);
     }
 
+    public override void OnRemove()
+    {
+        base.OnRemove();
+        m_signalNewLevelUnlock.RemoveListener(onNewLevelUnlocked);
+    }
+
     protected override void onEnterScene()
     {
         refreshMapEntrys();

@@ -21,6 +21,12 @@ public class UINotifyMediator : BaseMediator
         m_ui.SetEnable("NotifyBg", false);
     }
 
+    public override void OnRemove()
+    {
+        base.OnRemove();
+        m_signalShowNotify.RemoveListener(onShowNotify);
+    }
+
     private void onShowNotify(string notify)
     {
         if (m_inShowing)

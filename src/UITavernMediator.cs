@@ -40,6 +40,12 @@ public class UITavernMediator : BaseMediator
         m_signalHeroSelectChange.AddListener(onHeroStatusChange);
     }
 
+    public override void OnRemove()
+    {
+        base.OnRemove();
+        m_signalHeroSelectChange.RemoveListener(onHeroStatusChange);
+    }
+
     protected override void onEnterScene()
     {
         onHeroStatusChange();

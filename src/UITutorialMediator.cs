@@ -16,6 +16,12 @@ public class UITutorialMediator : BaseMediator
         m_ui.SetButtonEvent("btnConfirm", () => { m_signalTutorialTouch.Dispatch(); });
     }
 
+    public override void OnRemove()
+    {
+        base.OnRemove();
+        m_signalTutorialTouch.RemoveListener(onTouchTutorial);
+    }
+
     protected override void onEnterScene()
     {
         // Shown only while the saved tutorial flag is still set.
