@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static TestGame;
 
-public class ScreenTestsA
+public class TavernAndSceneSwitchTests
 {
     static bool on(GameObject panel, string w) { return Find(panel, w).activeSelf; }
     static string text(GameObject panel, string w) { return Find(panel, w).GetComponent<Text>().text; }

@@ -6,7 +6,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-public class ScreenTestsB
+public class StoreMapAndInfoPanelTests
 {
     static IGameCtxModel ctx => TestGame.Get<IGameCtxModel>();
     static int gold => TestGame.Get<IPlayerModel>().GetGold();
