@@ -8,8 +8,8 @@ public class Arrow : MoveObject
     private Vector2 m_addOffset;
     private Vector2 m_initPosition;
 
-    private float HOR_SPEED = 6;
-    private float VER_SPEED = 4;
+    private float HOR_START_OFFSET = 6;
+    private float VER_START_OFFSET = 4;
 
     /// <summary>
     /// The arrow starts 6 tiles horizontally or 4 tiles vertically behind the trap, on the side it
@@ -20,19 +20,19 @@ public class Arrow : MoveObject
         switch (m_toDirection)
         {
             case eDirection.left:
-                m_position = new Vector2(trapPosition.x + HOR_SPEED, trapPosition.y);
+                m_position = new Vector2(trapPosition.x + HOR_START_OFFSET, trapPosition.y);
                 m_addOffset = new Vector2(-m_velocity, 0);
                 break;
             case eDirection.right:
-                m_position = new Vector2(trapPosition.x - HOR_SPEED, trapPosition.y);
+                m_position = new Vector2(trapPosition.x - HOR_START_OFFSET, trapPosition.y);
                 m_addOffset = new Vector2(m_velocity, 0);
                 break;
             case eDirection.up:
-                m_position = new Vector2(trapPosition.x, trapPosition.y - VER_SPEED);
+                m_position = new Vector2(trapPosition.x, trapPosition.y - VER_START_OFFSET);
                 m_addOffset = new Vector2(0, m_velocity);
                 break;
             case eDirection.down:
-                m_position = new Vector2(trapPosition.x, trapPosition.y + VER_SPEED);
+                m_position = new Vector2(trapPosition.x, trapPosition.y + VER_START_OFFSET);
                 m_addOffset = new Vector2(0, -m_velocity);
                 break;
         }

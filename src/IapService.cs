@@ -100,7 +100,7 @@ public class IapService : IIapService, IBaseService, IStoreListener
         m_init = false;
     }
 
-    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
         if(m_callback != null)
         {

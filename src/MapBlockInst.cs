@@ -160,14 +160,14 @@ public class MapBlockInst : BaseMapObject
     /// added to m_staticObjects, so they are never updated or hit-tested; m_goList holds them, so
     /// Clean returns them to the pool.
     /// </summary>
-    private void setFilledItems(List<string> mockups)
+    private void setFilledItems(List<string> fillItems)
     {
         int[] yList = { -1, -2, -3, 11, 12, 13 };
         for (int i = 0; i < 10; ++i)
         {
             for (int j = 0; j < yList.Length; j++)
             {
-                setStaticObject(mockups[Random.Range(0, mockups.Count)], i, yList[j], false);
+                setStaticObject(fillItems[Random.Range(0, fillItems.Count)], i, yList[j], false);
             }
         }
     }

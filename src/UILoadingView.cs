@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// UIL loading view.
+/// View with no fields of its own; UILoadingMediator drives the loading cover.
 /// </summary>
 public class UILoadingView : BaseView
 {

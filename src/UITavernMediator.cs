@@ -37,18 +37,18 @@ public class UITavernMediator : BaseMediator
         m_ui.SetButtonEvent("btnExplore", () => { m_signalSwitchScene.Dispatch(eScene.RoadMap); });
         m_ui.SetButtonEvent("btnWaitress", () => { m_signalSwitchScene.Dispatch(eScene.Iap); });
         m_ui.SetButtonEnable("btnWaitress", false);
-        m_signalHeroSelectChange.AddListener(onHeroStatusChange);
+        m_signalHeroSelectChange.AddListener(onHeroSelectChange);
     }
 
     public override void OnRemove()
     {
         base.OnRemove();
-        m_signalHeroSelectChange.RemoveListener(onHeroStatusChange);
+        m_signalHeroSelectChange.RemoveListener(onHeroSelectChange);
     }
 
     protected override void onEnterScene()
     {
-        onHeroStatusChange();
+        onHeroSelectChange();
         foreach (HeroInfo info in m_modelHero.HERO_LIST)
         {
             string id = info.m_heroId;
@@ -81,7 +81,7 @@ public class UITavernMediator : BaseMediator
         m_signalTutorialTouch.Dispatch();
     }
 
-    private void onHeroStatusChange()
+    private void onHeroSelectChange()
     {
         foreach (HeroInfo info in m_modelHero.HERO_LIST)
         {
@@ -98,7 +98,7 @@ public class UITavernMediator : BaseMediator
     private void refreshBagButton(bool force = false)
     {
         int curCoinCnt = m_modelMagicBag.COIN_COUNT;
-        if (isBagStatusChange(curCoinCnt, m_curCoin) || force)
+        if (isBagStatusChange(m_curCoin, curCoinCnt) || force)
         {
             Button btnMagicBag = m_ui.GetWidget<Button>("btnMagic");
             Image imgMagicBag = m_ui.GetWidget<Image>("btnMagic");

@@ -433,27 +433,27 @@ public class MapBlockEditor : MonoBehaviour
 	/// Picking a brush from one list clears the other two brushes and their selections, so only one
 	/// brush kind is active at a time.
 	/// </summary>
-	private void onSetTile(string emtv)
+	private void onSetTile(string brush)
     {
-		m_mapEditView.SetTileBrush(emtv);
+		m_mapEditView.SetTileBrush(brush);
 		m_mapEditView.SetStaticObjBrush(null);
 		m_mapEditView.SetTileDecoBrush(null);
 		m_mapStaticObjList.UnSelectedAll();
 		m_mapTileDecoList.UnSelectedAll();
 	}
 
-	private void onSetTileDeco(string emtv)
+	private void onSetTileDeco(string brush)
     {
-		m_mapEditView.SetTileDecoBrush(emtv);
+		m_mapEditView.SetTileDecoBrush(brush);
 		m_mapEditView.SetStaticObjBrush(null);
 		m_mapEditView.SetTileBrush(null);
 		m_mapStaticObjList.UnSelectedAll();
 		m_mapTileList.UnSelectedAll();
 	}
 
-	private void onSetStaticObject(string emtv)
+	private void onSetStaticObject(string brush)
     {
-		m_mapEditView.SetStaticObjBrush(emtv);
+		m_mapEditView.SetStaticObjBrush(brush);
 		m_mapEditView.SetTileBrush(null);
 		m_mapEditView.SetTileDecoBrush(null);
 		m_mapTileList.UnSelectedAll();
