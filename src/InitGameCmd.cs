@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using strange.extensions.command.api;
 using strange.extensions.command.impl;
@@ -45,14 +44,13 @@ public class InitGameCmd : BaseCommand {
         foreach (var item in m_modelInject.SERVICE_LIST) {
             // GetInstance<T> is called through reflection, because the service and model types
             // exist only as Type values in a list.
-            var serv = ((MethodInfo)injectionBinder.GetType().GetMethod("GetInstance", new Type[0])
-                .MakeGenericMethod(item)).Invoke(injectionBinder, null) as IBaseService;
+            var serv = injectionBinder.GetType().GetMethod("GetInstance", new Type[0])
+                .MakeGenericMethod(item).Invoke(injectionBinder, null) as IBaseService;
             serv.Init();
         }
 
         // Services are started before the save is loaded, because loading uses the saving service.
-        var success = m_serviceSaving.Load();
-        if (!success) {
+        if (!m_serviceSaving.Load()) {
             m_serviceSaving.CreateNew();
             var save = m_serviceSaving.SAVE_INFO;
             // A new save starts with 10 gold and with hero01 and Level01 unlocked.
@@ -63,8 +61,8 @@ public class InitGameCmd : BaseCommand {
         }
 
         foreach (var item in m_modelInject.MODEL_LIST) {
-            var m = ((MethodInfo)injectionBinder.GetType().GetMethod("GetInstance", new Type[0])
-                .MakeGenericMethod(item)).Invoke(injectionBinder, null) as IBaseModel;
+            var m = injectionBinder.GetType().GetMethod("GetInstance", new Type[0])
+                .MakeGenericMethod(item).Invoke(injectionBinder, null) as IBaseModel;
             // Models are loaded after the save exists, so LoadSaver always gets save data, either
             // loaded or newly created.
             m.LoadData();

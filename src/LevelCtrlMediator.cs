@@ -164,8 +164,7 @@ public class LevelCtrlMediator:BaseMediator
         m_modelGameCtx.MAP_CAMERA.SetBossLightRange(false);
         m_modelGameCtx.MAP_CAMERA.LightFocusOn(boss.transform);
 
-        float v = UnityEngine.Random.value;
-        if (v > 0.5f)
+        if (UnityEngine.Random.value > 0.5f)
         {
             m_serviceAudio.PlayMusic("Sound/Bgm/InGame01", true, 0.6f);   
         }

@@ -31,7 +31,7 @@ public class MagicBagModel : IMagicBagModel
     public void Refresh()
     {
         // Saved value is UTC ticks, written by MakeCollected.
-        System.DateTime lastCollectTime = new System.DateTime((long)m_saver.lastCollectBagTime, System.DateTimeKind.Utc);
+        System.DateTime lastCollectTime = new System.DateTime(m_saver.lastCollectBagTime, System.DateTimeKind.Utc);
         System.DateTime curTime = System.DateTime.UtcNow;
         MagicBagInfo info = GetBagInfo();
         // Fill ratio by elapsed time, e.g. m_time 3600 s and 1800 s passed → 0.5 → half of

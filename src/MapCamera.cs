@@ -36,8 +36,7 @@ public class MapCamera : MonoBehaviour
     {
         if (m_heroTransform != null)
         {
-            Vector2 tarPos = m_heroTransform.localPosition + new Vector3(0, Y_OFFSET);
-            m_curCamPosition = tarPos;
+            m_curCamPosition = m_heroTransform.localPosition + new Vector3(0, Y_OFFSET);
 
             // The shake offset is applied before this frame dequeues a new one, so each shake step
             // shows one frame late.

@@ -24,8 +24,7 @@ public class BaseMonsterBox : StaticObject
 
     private void Awake()
     {
-        var context = GameRoot.Instance.GAME_CONTEXT;
-        m_modelGameCtx = context.injectionBinder.GetInstance<IGameCtxModel>();
+        m_modelGameCtx = GameRoot.Instance.GAME_CONTEXT.injectionBinder.GetInstance<IGameCtxModel>();
 
         m_status = eStatus.idle;
         m_randomShake = false;

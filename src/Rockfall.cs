@@ -46,8 +46,7 @@ public class Rockfall : MoveObject
                 animPlayer.Play("rock_break");
                 ServiceLnk.Instance.AUDIO_SERVICE.PlaySoundEffect("Sound/Se/rock_break");
 
-                var sig_shock = SignalLnk.Instance.GetSignal<CameraShockSignal>();
-                sig_shock.Dispatch();
+                SignalLnk.Instance.GetSignal<CameraShockSignal>().Dispatch();
             }
 
             refreshPosition();

@@ -36,8 +36,7 @@ public class UILoadingMediator : BaseMediator
     {
         base.OnRegister();
 
-        var rawImg = m_ui.GetWidget<RawImage>("Background");
-        m_material = rawImg.material;
+        m_material = m_ui.GetWidget<RawImage>("Background").material;
 
         // Fade range 0 is the fully covered state, matching setLoading.
         setLightParam(0, 0);

@@ -85,8 +85,7 @@ public class UITavernMediator : BaseMediator
     {
         foreach (HeroInfo info in m_modelHero.HERO_LIST)
         {
-            string id = info.m_heroId;
-            m_ui.GetWidget<ItemTavernHero>(id).m_flagCurrent.SetActive(info.m_heroId == m_modelGameContext.CURRENT_HERO);
+            m_ui.GetWidget<ItemTavernHero>(info.m_heroId).m_flagCurrent.SetActive(info.m_heroId == m_modelGameContext.CURRENT_HERO);
         }
     }
 

@@ -18,7 +18,7 @@ public class WaterBullet : StaticObject
     public AnimatorPlayer m_breakWater;
 
     float m_timer = 0;
-    int m_status = 0;
+    int m_status = STATUS_WAIT;
 
     public override void reset()
     {
