@@ -185,13 +185,13 @@ public class EditorTests
     // The camera (at the origin, default size) maps one screen pixel to one world unit around the screen's centre.
     static void paint(MapEditView view, int x, int y)
     {
-        Input.mousePosition = new Vector3(Screen.width / 2f + x * 140, Screen.height / 2f + y * 140 + 70, 0);
+        Input.mousePosition = new Vector3(Screen.width / 2f + x * MapEditView.TILE_SIZE, Screen.height / 2f + y * MapEditView.TILE_SIZE + MapEditView.TILE_SIZE / 2, 0);
         view.onClick();
     }
 
     static string[] at(MapEditView view, int x, int y)
     {
-        return items<Transform>(view.m_mapContainer).Where(t => t.localPosition == new Vector3(x * 140, y * 140, 0))
+        return items<Transform>(view.m_mapContainer).Where(t => t.localPosition == new Vector3(x * MapEditView.TILE_SIZE, y * MapEditView.TILE_SIZE, 0))
             .Select(t => t.name.Replace("(Clone)", "")).OrderBy(n => n, StringComparer.Ordinal).ToArray();
     }
 

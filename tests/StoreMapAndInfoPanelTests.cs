@@ -254,8 +254,7 @@ public class StoreMapAndInfoPanelTests
         var go = new GameObject("txtStart");
         go.SetActive(false);
         var mesh = go.AddComponent<TextMesh>();
-        var localized = go.AddComponent<LocalizedTextMesh>();
-        localized.keyValue = "TITLE_START";
+        go.AddComponent<LocalizedTextMesh>().keyValue = "TITLE_START";
         go.SetActive(true);
         Assert.Equal("Tap to start", mesh.text);
     }

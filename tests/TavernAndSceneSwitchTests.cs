@@ -11,7 +11,7 @@ public class TavernAndSceneSwitchTests
 {
     static bool on(GameObject panel, string w) { return Find(panel, w).activeSelf; }
     static string text(GameObject panel, string w) { return Find(panel, w).GetComponent<Text>().text; }
-    static bool enabled(GameObject panel, string w) { return Find(panel, w).GetComponent<Button>().interactable; }
+    static bool interactable(GameObject panel, string w) { return Find(panel, w).GetComponent<Button>().interactable; }
     static SaveInfo save() { return Get<ISavingService>().SAVE_INFO; }
 
     static GameObject closeGame() { return Panel<UICloseGameView>(eUI.CloseGame, "Mask", "Content:RectTransform", "btnQuit"); }
@@ -159,14 +159,14 @@ public class TavernAndSceneSwitchTests
         Assert.Equal("100", text(info, "txtHirePrice"));
         Assert.True(on(info, "Mask") && on(info, "HireEmploy"));
         Assert.False(on(info, "btnSend"));
-        Assert.False(enabled(info, "btnHire"));
+        Assert.False(interactable(info, "btnHire"));
 
         Get<IPlayerModel>().UpdateGold(89);
         Click(tav, "hero02");
-        Assert.False(enabled(info, "btnHire"));
+        Assert.False(interactable(info, "btnHire"));
         Get<IPlayerModel>().UpdateGold(1);
         Click(tav, "hero02");
-        Assert.True(enabled(info, "btnHire"));
+        Assert.True(interactable(info, "btnHire"));
         Click(info, "btnHire");
         Assert.Equal(0, Get<IPlayerModel>().GetGold());
         Assert.True(Get<IHeroModel>().IsHeroUnlocked("hero02"));

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's tween module (UITweener): the base the game's tweens derive from, written from its callers. Not the library.
+// Stand-in for NGUI's tween module (UITweener): the base the game's tweens derive from. Not the library.
 using UnityEngine;
 
 /// <summary>

@@ -43,8 +43,7 @@ namespace strange.extensions.signal.impl
 
         protected void Fire(Action<TDelegate> call, object[] args)
         {
-            var listeners = m_listeners.ToArray();
-            foreach (var l in listeners) call(l);
+            foreach (var l in m_listeners.ToArray()) call(l);
             DispatchBase(args);
         }
     }

@@ -1,12 +1,8 @@
-// Stand-in for the Unity engine (UnityEngine): the script attributes (inspector hints; SerializeField and RequireComponent are honoured). Not the engine; just enough for the scripts.
+// Stand-in for the Unity engine (UnityEngine): the script attributes (inspector hints; RequireComponent is honoured). Not the engine; just enough for the scripts.
 using System;
 
 namespace UnityEngine
 {
-    /// <summary>Marks a private field as serialized: Instantiate copies it and prefab data may set it.</summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
     /// <summary>AddComponent first adds the listed components when they are missing.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute

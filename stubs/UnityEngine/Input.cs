@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Input, with setters the host uses to press keys and move axes. Not the engine; just enough for the scripts.
+// Stand-in for the Unity engine (UnityEngine): Input, with the setters the host uses to press keys and place the mouse; no axis ever moves. Not the engine; just enough for the scripts.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,13 +7,12 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_up = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
 
         public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => s_up.Contains(key);
-        public static float GetAxis(string axisName) => s_axes.TryGetValue(axisName, out float v) ? v : 0f;
+        public static float GetAxis(string axisName) => 0f;
 
         /// <summary>Host: down sets GetKeyDown, up sets GetKeyUp, for the next frame.
         /// The Down/Up flags clear at the end of the next RunFrame.</summary>
@@ -32,8 +31,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             EndFrame();
-            s_axes.Clear();
-            mousePosition = new Vector3(0, 0, 0);
+            mousePosition = Vector3.zero;
         }
     }
 }

@@ -182,7 +182,6 @@ namespace UnityEngine
                     case "position": case "localPosition": t.localPosition = (Vector3)Convert(p.Value, typeof(Vector3), null, "position"); break;
                     case "scale": case "localScale": t.localScale = (Vector3)Convert(p.Value, typeof(Vector3), null, "scale"); break;
                     case "sizeDelta": if (t is RectTransform rs) rs.sizeDelta = (Vector2)Convert(p.Value, typeof(Vector2), null, "sizeDelta"); break;
-                    case "anchoredPosition": if (t is RectTransform ra) ra.anchoredPosition = (Vector2)Convert(p.Value, typeof(Vector2), null, "anchoredPosition"); break;
                 }
         }
 

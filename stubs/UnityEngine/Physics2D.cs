@@ -19,7 +19,7 @@ namespace UnityEngine
     /// <summary>An axis-aligned box of size * lossyScale.</summary>
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = new Vector2(1, 1);
+        public Vector2 size = Vector2.one;
     }
 
     public class Rigidbody2D : Component { }

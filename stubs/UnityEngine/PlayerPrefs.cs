@@ -50,8 +50,7 @@ namespace UnityEngine
 
         public static void Save()
         {
-            string dir = Path.GetDirectoryName(Path.GetFullPath(FilePath));
-            Directory.CreateDirectory(dir);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath)));
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
         }
     }

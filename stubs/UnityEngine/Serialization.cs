@@ -7,7 +7,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>Unity's serialization rules, as far as the copy and the data loader need them: script fields
-    /// that are public or [SerializeField] (not static, readonly or [NonSerialized]) of a serializable type
+    /// that are public (not static, readonly or [NonSerialized]) of a serializable type
     /// (primitive, enum, string, struct, UnityEngine.Object, [Serializable] class, List/array of those).
     /// Engine types (UnityEngine.* in this assembly) keep all their instance fields except [NonSerialized].</summary>
     internal static class Serialization
@@ -22,7 +22,7 @@ namespace UnityEngine
             for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Declared))
                     if (!f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized && IsSerializableType(f.FieldType)
-                        && (f.IsPublic || IsEngineType(t) || f.IsDefined(typeof(SerializeField), true)))
+                        && (f.IsPublic || IsEngineType(t)))
                         list.Add(f);
             return s_fields[type] = list.ToArray();
         }

@@ -9,7 +9,7 @@ namespace UnityEngine
         [NonSerialized] internal Transform m_parent;
         [NonSerialized] internal readonly List<Transform> m_children = new List<Transform>();
         [NonSerialized] internal Vector3 m_localPosition;
-        [NonSerialized] internal Vector3 m_localScale = new Vector3(1, 1, 1);
+        [NonSerialized] internal Vector3 m_localScale = Vector3.one;
 
         internal Transform() { }
 
@@ -73,10 +73,5 @@ namespace UnityEngine
         [NonSerialized] internal Vector2 m_sizeDelta = new Vector2(100, 100);
 
         public Vector2 sizeDelta { get => m_sizeDelta; set => m_sizeDelta = value; }
-        public Vector2 anchoredPosition
-        {
-            get => new Vector2(m_localPosition.x, m_localPosition.y);
-            set => m_localPosition = new Vector3(value.x, value.y, m_localPosition.z);
-        }
     }
 }
